@@ -1,0 +1,104 @@
+using UnityEngine;
+
+public class PoisonFogControl : MonoBehaviour {
+	[HideInInspector]
+	public SphereCollider col;
+	[HideInInspector]
+	public Transform player;
+	[HideInInspector]
+	public GuiManager guiMng;
+
+	public float poisonDamage = 0.1f;
+	public float damageRadius = 10;
+	public float damageDelay = 0.5f;
+	public float patrulRadius = 10;
+	public float driftSpeed = 1;
+	public float efxDelay = 0.1f;
+	public float rotSpeed = 300;
+	public float searchTime = 1;
+	public float observTime = 1;
+	public float dizzinessKoef = 30;
+
+	private int patrolPhase;
+	private Vector2 basePos;
+	private Vector2 newPos;
+	private Vector3 startPos;
+	private Vector3 targetPos;
+	private Vector3 targetDir;
+
+	private float targetDist;
+	private float damageTimer;
+	private float searchTimer;
+	private float patrulTimer;
+	private float moveSpeed;
+
+	private bool plrInZone;
+
+	void Start(){
+		basePos = transform.position;
+		col.radius = damageRadius;
+		col.center = new Vector3(0, -transform.position.y, 0);
+	}
+
+// Update is called once per frame
+	void Update(){
+		if(patrolPhase == 0){
+			patrulTimer = Time.time + observTime + Random.Range(-observTime/2, observTime/2);
+			patrolPhase = 1;
+		}
+	// Stand...
+		if(patrolPhase == 1){
+			moveSpeed = 0;
+			if(Time.time > patrulTimer){
+				newPos = basePos + Random.insideUnitCircle * patrulRadius;
+				targetPos = new Vector3(newPos.x, transform.position.y, newPos.y);
+				targetDist = Vector3.Distance(targetPos, transform.position);
+				if(targetDist > 3){
+					patrolPhase = 2;
+				}
+				else{
+					patrolPhase = 0;
+				}
+			}
+		}
+	// Move...
+		if(patrolPhase == 2){
+			targetPos = new Vector3(newPos.x, transform.position.y, newPos.y);
+			targetDist = Vector3.Distance(targetPos, transform.position);
+			if(targetDist > 1){
+				moveSpeed = driftSpeed;
+			}
+			else{
+				patrolPhase = 0;
+			}
+		}
+		targetDir = targetPos - transform.position;
+		transform.forward = Vector3.Lerp(transform.forward, targetDir, Time.deltaTime * rotSpeed * 2);
+		transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y, 0);
+		transform.Translate(transform.forward * moveSpeed * Time.deltaTime);
+	}
+	
+	void OnTriggerStay(Collider hit){
+		if(hit.tag == "Player"){
+			plrInZone = true;
+			if(Time.time > damageTimer && !Physics.Raycast(guiMng.plrCtrl.head.position, Vector3.up, 3)){
+				float delayRand = Random.Range(-damageDelay/3, damageDelay/3);
+				damageTimer = Time.time + damageDelay + delayRand;
+				guiMng.plrParam.ApplyDamage(0, poisonDamage, 0);
+				guiMng.plrParam.damageHud.color = guiMng.plrParam.hudColors[2];
+				guiMng.plrParam.damageHud.enabled = true;
+			}
+		}
+	}
+
+	void FixedUpdate(){
+		if(plrInZone){
+			float dizzinessOX = Random.Range(-guiMng.plrParam.maxDizziness, guiMng.plrParam.maxDizziness);
+			float dizzinessOY = Random.Range(-guiMng.plrParam.maxDizziness, guiMng.plrParam.maxDizziness);
+			float dizzinessOZ = Random.Range(-guiMng.plrParam.maxDizziness, guiMng.plrParam.maxDizziness);
+			Vector3 targetDizz = new Vector3(dizzinessOX, dizzinessOY, dizzinessOZ) * dizzinessKoef;
+			guiMng.plrParam.kamera.localEulerAngles = Vector3.Lerp(guiMng.plrParam.kamera.localEulerAngles, guiMng.plrParam.kamera.localEulerAngles + targetDizz, Time.fixedDeltaTime * 0.1f);
+			plrInZone = false;
+		}
+	}
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections;
+
+public class SpawnerAlienfact : MonoBehaviour
+{
+  public GuiManager guiMng;
+  public Transform itemsRoot;
+  public GameObject[] alienfactPrefabs; // Префабы алиенфактов
+  public Transform[] resPoints; // Точки появления
+  public int itemSum = 3; // Количество появляющихся алиенфактов
+
+  GameObject tempObj;
+  PicupControl itemCtrl;
+  ArrayList points = new ArrayList();
+  ArrayList items = new ArrayList();
+
+  void Start()
+  {
+    // Сравнение - максимального количества алиенфактов с количеством возможных точек появления
+    if (resPoints.Length < itemSum) { itemSum = resPoints.Length; }
+  }
+
+  IEnumerator SpawnAlienfacts() // Процесс появления алиенфактов
+  {
+    // Чистим коллекции
+    points = new ArrayList();
+    items = new ArrayList();
+
+    // Заполняем коллекцию точек воображаемым листом
+    foreach (Transform resPoint in resPoints)
+    { points.Add(resPoint); }
+
+    // Если есть точки появления...
+    if (points.Count > 0)
+    {
+      int bb = 0; // Счётчик созд. алиенфактов
+      while (bb < itemSum)
+      {
+        int randPrefInd = Random.Range(0, alienfactPrefabs.Length);
+        int randPointInd = Random.Range(0, points.Count);
+        Transform curPoint = points[randPointInd] as Transform;
+        tempObj = Instantiate(alienfactPrefabs[randPrefInd], curPoint.position, curPoint.rotation) as GameObject;
+        itemCtrl = tempObj.GetComponent<PicupControl>();
+        tempObj.name = alienfactPrefabs[randPrefInd].name;
+        tempObj.transform.parent = itemsRoot;
+        itemCtrl.guiMng = guiMng;
+        points.RemoveAt(randPointInd);
+        items.Add(tempObj);
+        bb++;
+      }
+    }
+    yield return null;
+  }
+
+  IEnumerator DestroyAlienfacts() // Процесс исчезновения алиенфактов
+  {
+    // Цикл по экземплярам алиенфактов...
+    foreach (Object item in items)
+    { Destroy(item, 0); } // ... - удаляем их
+    yield return null;
+  }
+}
