@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public enum PicupType { Common, Real, Quest }
+public enum PicupType { Common, Real, Quest, Store }
 public enum ItemType { Food, Ammo, Loot, Note, Outfit, Medicine, ExpKit, Rigging }
 
 public class PicupControl : MonoBehaviour

@@ -1,0 +1,4 @@
+public static partial class Scene
+{
+	public static void Build() { }
+}

@@ -1,0 +1,297 @@
+// Stand-in for the Unity engine (not Unity): plain physics in which every collider is a sphere.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		bool isEnabled = true;
+		public bool enabled { get { return isEnabled && !destroyed; } set { isEnabled = value; } }
+		public bool isTrigger;
+		internal virtual float Radius { get { return 0.5f; } }
+		internal virtual Vector3 Center { get { return Vector3.zero; } }
+
+		internal Vector3 WorldCenter { get { return transform.TransformPoint(Center); } }
+		internal float WorldRadius
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+			}
+		}
+		internal bool Live { get { return enabled && gameObject.activeInHierarchy; } }
+
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody rb = t.GetComponent<Rigidbody>();
+					if (rb != null) return rb;
+				}
+				return null;
+			}
+		}
+
+		// the object whose body moves this collider: a Rigidbody or a CharacterController, here or above
+		internal Component Body
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Component c = (Component)t.GetComponent<Rigidbody>() ?? t.GetComponent<CharacterController>();
+					if (c != null) return c;
+				}
+				return null;
+			}
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+		public Vector3 center;
+		internal override float Radius { get { return radius; } }
+		internal override Vector3 Center { get { return center; } }
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public float radius = 0.5f;
+		public float height = 2f;
+		public Vector3 center;
+		internal override float Radius { get { return radius; } }
+		internal override Vector3 Center { get { return center; } }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one;
+		public Vector3 center;
+		internal override float Radius { get { return Mathf.Max(size.x, Mathf.Max(size.y, size.z)) / 2; } }
+		internal override Vector3 Center { get { return center; } }
+	}
+
+	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+	public class CharacterController : Collider
+	{
+		public float radius = 0.5f;
+		public float height = 2f;
+		public Vector3 center;
+		public Vector3 velocity { get; private set; }
+		public bool isGrounded { get; private set; }
+		internal override float Radius { get { return radius; } }
+		internal override Vector3 Center { get { return center; } }
+
+		// moves by the motion, then steps out of every solid collider it went into
+		public CollisionFlags Move(Vector3 motion)
+		{
+			Vector3 start = transform.position;
+			transform.position = start + motion;
+			CollisionFlags flags = CollisionFlags.None;
+			foreach (Collider other in Engine.colliders.ToArray())
+			{
+				if (other == this || other.isTrigger || !other.Live || other.transform.IsChildOf(transform)) continue;
+				Vector3 d = WorldCenter - other.WorldCenter;
+				float dist = d.magnitude, min = WorldRadius + other.WorldRadius;
+				if (dist >= min) continue;
+				Vector3 n = dist > 1e-6f ? d / dist : Vector3.up;
+				transform.position += n * (min - dist);
+				flags |= n.y > 0.5f ? CollisionFlags.Below : n.y < -0.5f ? CollisionFlags.Above : CollisionFlags.Sides;
+			}
+			isGrounded = (flags & CollisionFlags.Below) != 0;
+			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+			return flags;
+		}
+
+		public bool SimpleMove(Vector3 speed)
+		{
+			Move((speed + Physics.gravity) * Time.deltaTime);
+			return isGrounded;
+		}
+	}
+
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic;
+		public bool useGravity = true;
+		public float mass = 1f;
+		public float drag;
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic) return;
+			if (mode == ForceMode.Force) velocity += force * (0.02f / mass);
+			else if (mode == ForceMode.Acceleration) velocity += force * 0.02f;
+			else if (mode == ForceMode.Impulse) velocity += force / mass;
+			else velocity += force;
+		}
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
+		public void AddExplosionForce(float force, Vector3 position, float radius)
+		{
+			Vector3 d = transform.position - position;
+			if (d.magnitude < radius) AddForce(d.normalized * force * (1 - d.magnitude / radius), ForceMode.Impulse);
+		}
+
+		// one fixed step: gravity and drag, then out of the solid colliders it fell into
+		internal void Step()
+		{
+			if (isKinematic || !gameObject.activeInHierarchy) return;
+			if (useGravity) velocity += Physics.gravity * 0.02f;
+			velocity *= Mathf.Clamp01(1 - drag * 0.02f);
+			transform.position += velocity * 0.02f;
+			foreach (Collider own in GetComponentsInChildren<Collider>())
+			{
+				if (own.isTrigger || !own.Live) continue;
+				foreach (Collider other in Engine.colliders.ToArray())
+				{
+					if (other.isTrigger || !other.Live || other.Body == this || other.Body == own.Body && other.Body != null) continue;
+					Vector3 d = own.WorldCenter - other.WorldCenter;
+					float dist = d.magnitude, min = own.WorldRadius + other.WorldRadius;
+					if (dist >= min) continue;
+					Vector3 n = dist > 1e-6f ? d / dist : Vector3.up;
+					transform.position += n * (min - dist);
+					float into = Vector3.Dot(velocity, n);
+					if (into < 0) velocity -= n * into;
+				}
+			}
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		public const int AllLayers = ~0;
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+
+		public static bool Raycast(Vector3 origin, Vector3 direction)
+		{
+			RaycastHit hit;
+			return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
+		{
+			RaycastHit hit;
+			return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(origin, direction, out hit, maxDistance, layerMask);
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+		{
+			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
+		}
+
+		// the nearest sphere the ray enters within maxDistance; a ray that starts inside a sphere does not hit it
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			Vector3 dir = direction.normalized;
+			if (dir == Vector3.zero) return false;
+			double best = maxDistance;
+			bool found = false;
+			foreach (Collider c in Engine.colliders)
+			{
+				if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				Vector3 center = c.WorldCenter;
+				double r = c.WorldRadius;
+				double ox = origin.x - center.x, oy = origin.y - center.y, oz = origin.z - center.z;
+				double b = ox * dir.x + oy * dir.y + oz * dir.z;
+				double cc = ox * ox + oy * oy + oz * oz - r * r;
+				if (cc <= 0) continue;
+				double disc = b * b - cc;
+				if (disc < 0) continue;
+				double t = -b - Math.Sqrt(disc);
+				if (t < 0 || t > best) continue;
+				best = t;
+				found = true;
+				Vector3 point = origin + dir * (float)t;
+				hitInfo = new RaycastHit { point = point, normal = (point - center).normalized, distance = (float)t, collider = c };
+			}
+			return found;
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		{
+			List<Collider> list = new List<Collider>();
+			foreach (Collider c in Engine.colliders)
+				if (c.Live && (layerMask & (1 << c.gameObject.layer)) != 0 && Vector3.Distance(position, c.WorldCenter) < radius + c.WorldRadius)
+					list.Add(c);
+			return list.ToArray();
+		}
+
+		// one fixed step: bodies move, then OnTriggerStay for every trigger pair that overlaps and OnTriggerExit for those that stopped
+		internal static void Step()
+		{
+			foreach (Rigidbody rb in Engine.bodies.ToArray()) if (rb) rb.Step();
+			Engine.colliders.RemoveAll(c => c.destroyed);
+			List<Collider> live = Engine.colliders.FindAll(c => c.Live);
+			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
+			for (int i = 0; i < live.Count; i++)
+				for (int j = i + 1; j < live.Count; j++)
+				{
+					Collider a = live[i], b = live[j];
+					if (!a.isTrigger && !b.isTrigger) continue;
+					Component ba = a.Body, bb = b.Body;
+					if (ba == null && bb == null || ba != null && ba == bb) continue;
+					if (Vector3.Distance(a.WorldCenter, b.WorldCenter) >= a.WorldRadius + b.WorldRadius) continue;
+					now.Add(Tuple.Create(a, b));
+				}
+			foreach (Tuple<Collider, Collider> p in now)
+			{
+				if (!p.Item1.Live || !p.Item2.Live) continue;
+				Tell(p.Item1, p.Item2, "OnTriggerStay");
+				Tell(p.Item2, p.Item1, "OnTriggerStay");
+			}
+			foreach (Tuple<Collider, Collider> p in touching)
+				if (!now.Contains(p) && p.Item1 && p.Item2)
+				{
+					Tell(p.Item1, p.Item2, "OnTriggerExit");
+					Tell(p.Item2, p.Item1, "OnTriggerExit");
+				}
+			touching.Clear();
+			touching.UnionWith(now);
+		}
+
+		static void Tell(Collider self, Collider other, string message)
+		{
+			Engine.Notify(self.gameObject, message, other);
+			Component body = self.Body;
+			if (body != null && body.gameObject != self.gameObject) Engine.Notify(body.gameObject, message, other);
+		}
+
+		internal static void Clear() { touching.Clear(); }
+	}
+}
