@@ -41,7 +41,7 @@ public static partial class Scene
 	static HistoryButton btnFreePlay;
 
 	static readonly Rect FullScreen = new Rect(0, 0, 1280, 720);
-	const float GroundRadius = 10000f;
+	const float GroundRadius = 1000000f;
 
 	public static void Build()
 	{
@@ -53,11 +53,29 @@ public static partial class Scene
 		BuildBase();
 		BuildMenu();
 		BuildStory();
-		BuildJobs();
+		BuildItemJobs();
+		BuildMenuJobs();
+		BuildWorldJobs();
+		BuildTradeJobs();
+		BuildQuestJobs();
+		BuildCampJobs();
+		BuildCombatJobs();
+		BuildHazardJobs();
+		BuildFishingJobs();
+		BuildSaveJobs();
 	}
 
-	// other files of this partial class add their objects here
-	static partial void BuildJobs();
+	// other files of this partial class add the objects of their jobs here
+	static partial void BuildItemJobs();
+	static partial void BuildMenuJobs();
+	static partial void BuildWorldJobs();
+	static partial void BuildTradeJobs();
+	static partial void BuildQuestJobs();
+	static partial void BuildCampJobs();
+	static partial void BuildCombatJobs();
+	static partial void BuildHazardJobs();
+	static partial void BuildFishingJobs();
+	static partial void BuildSaveJobs();
 
 	// ---------- roots: game GUI manager, prefab holder, pools, ground, clock ----------
 
@@ -884,7 +902,7 @@ public static partial class Scene
 	{
 		float px = origin.x + x;
 		float pz = origin.z + z;
-		float y = Mathf.Sqrt(GroundRadius * GroundRadius - px * px - pz * pz) - GroundRadius;
+		float y = (float)(System.Math.Sqrt((double)GroundRadius * GroundRadius - px * px - pz * pz) - GroundRadius);
 		return new Vector3(px, y + height, pz);
 	}
 

@@ -97,11 +97,10 @@ namespace UnityEngine
 			foreach (Collider other in Engine.colliders.ToArray())
 			{
 				if (other == this || other.isTrigger || !other.Live || other.transform.IsChildOf(transform)) continue;
-				Vector3 d = WorldCenter - other.WorldCenter;
-				float dist = d.magnitude, min = WorldRadius + other.WorldRadius;
-				if (dist >= min) continue;
-				Vector3 n = dist > 1e-6f ? d / dist : Vector3.up;
-				transform.position += n * (min - dist);
+				Vector3 n;
+				double depth = Physics.Depth(this, other, out n);
+				if (depth <= 0) continue;
+				transform.position += n * (float)depth;
 				flags |= n.y > 0.5f ? CollisionFlags.Below : n.y < -0.5f ? CollisionFlags.Above : CollisionFlags.Sides;
 			}
 			isGrounded = (flags & CollisionFlags.Below) != 0;
@@ -156,11 +155,10 @@ namespace UnityEngine
 				foreach (Collider other in Engine.colliders.ToArray())
 				{
 					if (other.isTrigger || !other.Live || other.Body == this || other.Body == own.Body && other.Body != null) continue;
-					Vector3 d = own.WorldCenter - other.WorldCenter;
-					float dist = d.magnitude, min = own.WorldRadius + other.WorldRadius;
-					if (dist >= min) continue;
-					Vector3 n = dist > 1e-6f ? d / dist : Vector3.up;
-					transform.position += n * (min - dist);
+					Vector3 n;
+					double depth = Physics.Depth(own, other, out n);
+					if (depth <= 0) continue;
+					transform.position += n * (float)depth;
 					float into = Vector3.Dot(velocity, n);
 					if (into < 0) velocity -= n * into;
 				}
@@ -226,7 +224,7 @@ namespace UnityEngine
 				if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Vector3 center = c.WorldCenter;
 				double r = c.WorldRadius;
-				double ox = origin.x - center.x, oy = origin.y - center.y, oz = origin.z - center.z;
+				double ox = (double)origin.x - center.x, oy = (double)origin.y - center.y, oz = (double)origin.z - center.z;
 				double b = ox * dir.x + oy * dir.y + oz * dir.z;
 				double cc = ox * ox + oy * oy + oz * oz - r * r;
 				if (cc <= 0) continue;
@@ -247,7 +245,7 @@ namespace UnityEngine
 		{
 			List<Collider> list = new List<Collider>();
 			foreach (Collider c in Engine.colliders)
-				if (c.Live && (layerMask & (1 << c.gameObject.layer)) != 0 && Vector3.Distance(position, c.WorldCenter) < radius + c.WorldRadius)
+				if (c.Live && (layerMask & (1 << c.gameObject.layer)) != 0 && Distance(position, c.WorldCenter) < radius + c.WorldRadius)
 					list.Add(c);
 			return list.ToArray();
 		}
@@ -266,7 +264,8 @@ namespace UnityEngine
 					if (!a.isTrigger && !b.isTrigger) continue;
 					Component ba = a.Body, bb = b.Body;
 					if (ba == null && bb == null || ba != null && ba == bb) continue;
-					if (Vector3.Distance(a.WorldCenter, b.WorldCenter) >= a.WorldRadius + b.WorldRadius) continue;
+					Vector3 n;
+					if (Depth(a, b, out n) <= 0) continue;
 					now.Add(Tuple.Create(a, b));
 				}
 			foreach (Tuple<Collider, Collider> p in now)
@@ -293,5 +292,21 @@ namespace UnityEngine
 		}
 
 		internal static void Clear() { touching.Clear(); }
+
+		// in double precision, so that a very large sphere (the ground) stays exact near its top
+		static double Distance(Vector3 a, Vector3 b)
+		{
+			double x = (double)a.x - b.x, y = (double)a.y - b.y, z = (double)a.z - b.z;
+			return Math.Sqrt(x * x + y * y + z * z);
+		}
+
+		// how deep sphere a is in sphere b, and the way out for a
+		internal static double Depth(Collider a, Collider b, out Vector3 normal)
+		{
+			Vector3 ca = a.WorldCenter, cb = b.WorldCenter;
+			double dist = Distance(ca, cb);
+			normal = dist > 1e-6 ? new Vector3((float)((ca.x - (double)cb.x) / dist), (float)((ca.y - (double)cb.y) / dist), (float)((ca.z - (double)cb.z) / dist)) : Vector3.up;
+			return a.WorldRadius + (double)b.WorldRadius - dist;
+		}
 	}
 }

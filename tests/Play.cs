@@ -1,0 +1,62 @@
+// Shared steps of the tests: the scene built as the example builds it, and the player's commands.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public static class Play
+{
+	// the game as it starts: empty saves, seeded Random, the main menu faded in
+	public static void Start(int seed = 1)
+	{
+		Host.Reset(seed);
+		Host.SetSceneBuilder(Scene.Build);
+		Host.LoadScene();
+		Host.RunSeconds(5);
+	}
+
+	// a new game from the menu, through the story, until the HUD is up
+	public static void NewGame(int seed = 1)
+	{
+		Start(seed);
+		Do("click Newly");
+		Host.RunSeconds(9);
+		while (Host.FindActive("Next") != null)
+		{
+			Do("click Next");
+			Host.RunSeconds(9);
+		}
+		Host.RunSeconds(1);
+	}
+
+	// quit to the menu is done by the game (ExitMenu); this starts again from the menu and resumes
+	public static void Resume()
+	{
+		Host.LoadScene();
+		Host.RunSeconds(5);
+		Do("click Resume");
+		Host.RunSeconds(10);
+	}
+
+	// one command of the example (wait, key, mouse, click, touch, swipe, go, show)
+	public static string Do(string command) { return Program.Run(command); }
+
+	public static T Get<T>() where T : Component { return All<T>().FirstOrDefault(); }
+
+	public static List<T> All<T>() where T : Component
+	{
+		return Host.Objects.SelectMany(go => go.GetComponents<T>()).ToList();
+	}
+
+	public static GameObject Obj(string name) { return Host.Objects.FirstOrDefault(go => go.name == name); }
+
+	// the text a GUIText named so shows, or null while it is hidden
+	public static string Text(string name)
+	{
+		GUIText text = Host.Objects.Where(go => go.name == name && go.activeInHierarchy)
+			.Select(go => go.GetComponent<GUIText>()).FirstOrDefault(t => t != null && t.enabled);
+		return text == null ? null : text.text;
+	}
+
+	public static void NoErrors() { Assert.Empty(Host.Errors); }
+}
