@@ -190,19 +190,23 @@ namespace UnityEngine
 			Engine.Frame();
 		}
 
-		// the active GUI element or object with this name that a click would reach, the latest made first
+		// the active GUI element or object with this name that a click would reach, the latest made first;
+		// "NAME N" reaches the Nth (from 0, in the order made) of several so named, as a row of settings boxes
 		public static GameObject FindActive(string name)
 		{
-			for (int i = Engine.objects.Count - 1; i >= 0; i--)
-			{
-				GameObject go = Engine.objects[i];
-				if (!go || go.name != name || !go.activeInHierarchy) continue;
-				GUIElement gui = go.GetComponent<GUIElement>();
-				if (gui != null && !gui.enabled) continue;
-				if (gui == null && go.GetComponent<Collider>() == null) continue;
-				return go;
-			}
-			return null;
+			List<GameObject> found = Engine.objects.FindAll(go => Reachable(go, name));
+			if (found.Count > 0) return found[found.Count - 1];
+			int space = name.LastIndexOf(' '), n;
+			if (space < 0 || !int.TryParse(name.Substring(space + 1), out n)) return null;
+			found = Engine.objects.FindAll(go => Reachable(go, name.Substring(0, space)));
+			return n >= 0 && n < found.Count ? found[n] : null;
+		}
+
+		static bool Reachable(GameObject go, string name)
+		{
+			if (!go || go.name != name || !go.activeInHierarchy) return false;
+			GUIElement gui = go.GetComponent<GUIElement>();
+			return gui != null ? gui.enabled : go.GetComponent<Collider>() != null;
 		}
 
 		public static bool Click(string name)

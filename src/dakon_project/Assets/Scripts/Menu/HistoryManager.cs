@@ -73,6 +73,7 @@ public class HistoryManager : MonoBehaviour {
     }
 
     IEnumerator NextHistorySite () {
+        if (fader.enabled) yield break; // still fading: a second fade would hold it halfway
         fader.enabled = true;
 
         while (fader.color.a < 0.5f) {
@@ -117,6 +118,7 @@ public class HistoryManager : MonoBehaviour {
     }
 
     IEnumerator BackHistorySite () {        
+        if (fader.enabled) yield break;
         if (historyIndex > 0) {
             fader.enabled = true;
 
