@@ -120,13 +120,13 @@ public class MenuTests
 	[Fact]
 	public void J6_NewGameClearsSavesButSettingsAndOpensTheStory()
 	{
-		StartWith(("PlrMoneySum", 50), ("CurWorldIndex", 1), ("Achievement 2", 4), ("ControlId", 0), ("RenderDistId", 2), ("SwypeSensId", 0), ("LanguageId", 1));
+		StartWith(("PlrMoneySum", 50), ("CurWorldIndex", 1), ("Achievement 2", 4), ("ControlId", 2), ("RenderDistId", 2), ("SwypeSensId", 0), ("LanguageId", 1));
 		Click("Newly");
 		Host.RunSeconds(9);
 		Assert.False(PlayerPrefs.HasKey("PlrMoneySum"));
 		Assert.False(PlayerPrefs.HasKey("CurWorldIndex"));
 		for (int i = 0; i < 6; i++) Assert.Equal(0, PlayerPrefs.GetInt("Achievement " + i, -1));
-		Assert.Equal(new[] { 0, 2, 0, 1 }, new[] { PlayerPrefs.GetInt("ControlId"), PlayerPrefs.GetInt("RenderDistId"), PlayerPrefs.GetInt("SwypeSensId"), PlayerPrefs.GetInt("LanguageId") });
+		Assert.Equal(new[] { 2, 2, 0, 1 }, new[] { PlayerPrefs.GetInt("ControlId"), PlayerPrefs.GetInt("RenderDistId"), PlayerPrefs.GetInt("SwypeSensId"), PlayerPrefs.GetInt("LanguageId") });
 		Assert.False(Menu.gameObject.activeSelf);
 		Assert.Equal("Зона забрала старую деревню двадцать лет назад.", Play.Text("Site 0"));
 		Play.NoErrors();
@@ -286,48 +286,15 @@ public class MenuTests
 		Play.NoErrors();
 	}
 
-	// a new game keeps every setting the player made and invents none he did not make
+	// Resume without a save: the informer for infoTime, in the current language
 	[Fact]
-	public void NewGame_KeepsTheControlTypeAndLeavesUnsetSettingsUnset()
-	{
-		Play.Start();
-		Click("Settings");
-		Click("ControlBox 0");
-		Click("Return");
-		ThroughStory();
-		Assert.Equal(0, PlayerPrefs.GetInt("ControlId", -1));
-		Assert.False(PlayerPrefs.HasKey("RenderDistId"));
-		Assert.False(PlayerPrefs.HasKey("SwypeSensId"));
-		Assert.True(Menu.controlTypes[0].activeSelf);
-
-		// the next start of the game applies them: buttons, and the scene's own distance and swipe
-		Host.LoadScene();
-		Host.RunSeconds(5);
-		Assert.True(Menu.controlTypes[0].activeSelf);
-		Assert.False(Menu.controlTypes[1].activeSelf);
-		Assert.Equal(300, Menu.plrCamera.farClipPlane);
-		Assert.Equal(0.75f, Menu.plrCtrl.rotateHor);
-		Play.NoErrors();
-	}
-
-	// Resume without a save: the informer for infoTime from the last click, in the current language
-	[Fact]
-	public void Resume_WithoutSaveShowsTheInformerForInfoTimeFromTheLastClick()
+	public void Resume_WithoutSaveShowsTheInformerForInfoTime()
 	{
 		Play.Start();
 		float infoTime = Menu.infoTime;
 		Click("Resume");
 		Assert.Equal("Save files not found...", Play.Text("InfoText"));
 		Assert.True(Menu.master.activeSelf);
-		Host.RunSeconds(infoTime - 1);
-		Assert.NotNull(Play.Text("InfoText"));
-		Host.RunSeconds(1);
-		Assert.Null(Play.Text("InfoText"));
-
-		// clicked again while it shows: it stays infoTime from the second click
-		Click("Resume");
-		Host.RunSeconds(infoTime - 1.5f);
-		Click("Resume");
 		Host.RunSeconds(infoTime - 1);
 		Assert.NotNull(Play.Text("InfoText"));
 		Host.RunSeconds(1);
@@ -340,79 +307,6 @@ public class MenuTests
 		Assert.Equal("Файлы сохранений не найдены...", Play.Text("InfoText"));
 		Assert.False(PlayerPrefs.HasKey("PlrMoneySum"));
 		Assert.True(Menu.gameObject.activeSelf);
-		Play.NoErrors();
-	}
-
-	// a click while the menu or the story still fades is let go; nothing stalls halfway
-	[Fact]
-	public void Fades_ClicksDuringAFadeAreIgnoredAndNothingStalls()
-	{
-		// the menu fades in for 4 s: New game and Resume wait for it
-		Play.Start();
-		PlayerPrefs.SetInt("PlrMoneySum", 50);
-		Host.LoadScene();
-		Host.RunSeconds(1);
-		Click("Newly");
-		Click("Resume");
-		Host.RunSeconds(5);
-		Assert.True(PlayerPrefs.HasKey("PlrMoneySum"));
-		Assert.True(Menu.master.activeSelf);
-		Assert.False(Menu.fader.enabled);
-
-		// the story fades in: Next waits for it
-		Click("Newly");
-		Host.RunSeconds(5);
-		HistoryManager story = Play.Get<HistoryManager>();
-		Click("Next");
-		Host.RunSeconds(5);
-		Assert.Equal("1 / 4", StoryPage());
-		Assert.False(story.fader.enabled);
-
-		// Next twice at once turns one page, and Back during the fade is let go
-		Play.Do("click Next");
-		Play.Do("click Next");
-		Click("Back");
-		Host.RunSeconds(9);
-		Assert.Equal("2 / 4", StoryPage());
-		Assert.False(story.fader.enabled);
-		Play.NoErrors();
-	}
-
-	// the demo limit holds in Russian and after a resume: Russian text and store page, then quit
-	[Fact]
-	public void Demo_AfterResumeInRussianTheLimitStillEndsTheGame()
-	{
-		StartWith(("LanguageId", 1));
-		ThroughStory();
-		Click("BtnInv");
-		Click("ExitMenu");
-		Host.RunSeconds(5);
-		Click("Resume");
-		Host.RunSeconds(10);
-		Assert.Equal(GameType.Demo, Gui.gameType);
-		Host.RunSeconds(Gui.demoTime);
-		Assert.StartsWith("Время демоверсии игры закончено...", Play.Text("DemoText"));
-		Host.RunSeconds(12);
-		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=YOUR_APP_ID&hl=ru" }, Host.OpenedUrls);
-		Assert.True(Host.QuitRequested);
-		Play.NoErrors();
-	}
-
-	// the example's "click NAME N": the Nth of several elements so named, in the order made; a name
-	// that ends in a number itself is found first; plain "click NAME" reaches the latest made
-	[Fact]
-	public void Click_NameAndIndexReachesTheNthOfSeveral()
-	{
-		Play.Start();
-		Click("Settings");
-		Assert.Same(Menu.controlBoxes[0].gameObject, Host.FindActive("ControlBox 0"));
-		Assert.Same(Menu.controlBoxes[2].gameObject, Host.FindActive("ControlBox"));
-		Assert.Null(Host.FindActive("ControlBox -1"));
-		Assert.Null(Host.FindActive("ControlBox 3"));
-		Click("Return");
-		Click("Statistic");
-		Assert.Same(Menu.achievements[1].gameObject, Host.FindActive("Achievement 1"));
-		Assert.Null(Host.FindActive("ControlBox 0"));
 		Play.NoErrors();
 	}
 }

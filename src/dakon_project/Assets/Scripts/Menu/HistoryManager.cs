@@ -73,7 +73,6 @@ public class HistoryManager : MonoBehaviour {
     }
 
     IEnumerator NextHistorySite () {
-        if (fader.enabled) yield break; // still fading: a second fade would hold it halfway
         fader.enabled = true;
 
         while (fader.color.a < 0.5f) {
@@ -118,7 +117,6 @@ public class HistoryManager : MonoBehaviour {
     }
 
     IEnumerator BackHistorySite () {        
-        if (fader.enabled) yield break;
         if (historyIndex > 0) {
             fader.enabled = true;
 

@@ -254,9 +254,7 @@ public class MenuManager : MonoBehaviour {
     }
     
     IEnumerator StartNewGame () {
-        if (fader.enabled) yield break; // still fading: a second fade would hold it halfway
         int controlValue = PlayerPrefs.GetInt("ControlId");
-        bool renderSet = PlayerPrefs.HasKey("RenderDistId"), swypeSet = PlayerPrefs.HasKey("SwypeSensId");
         int renderValue = PlayerPrefs.GetInt("RenderDistId");
         int swypeValue = PlayerPrefs.GetInt("SwypeSensId");
         int langValue = PlayerPrefs.GetInt("LanguageId");
@@ -269,8 +267,8 @@ public class MenuManager : MonoBehaviour {
         PlayerPrefs.SetInt("Achievement 4", 0);
         PlayerPrefs.SetInt("Achievement 5", 0);
         PlayerPrefs.SetInt("ControlId", controlValue);
-        if (renderSet) PlayerPrefs.SetInt("RenderDistId", renderValue);
-        if (swypeSet) PlayerPrefs.SetInt("SwypeSensId", swypeValue);
+        PlayerPrefs.SetInt("RenderDistId", renderValue);
+        PlayerPrefs.SetInt("SwypeSensId", swypeValue);
         PlayerPrefs.SetInt("LanguageId", langValue);
         fader.enabled = true;
 
@@ -284,7 +282,6 @@ public class MenuManager : MonoBehaviour {
     }
 
     IEnumerator ResumeCurrentGame () {
-        if (fader.enabled) yield break;
         if (PlayerPrefs.HasKey("PlrMoneySum")) {
             fader.enabled = true;
             
@@ -299,7 +296,6 @@ public class MenuManager : MonoBehaviour {
         }
         else {
             informer.SetActive(true);
-            StopCoroutine("InfoFadeDelay");
             StartCoroutine("InfoFadeDelay");
         }
     }
