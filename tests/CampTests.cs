@@ -26,7 +26,7 @@ public class CampTests
 		Plr.curPoison = 20;
 		Plr.curFreeze = 10;
 		Plr.ApplyCondition(40);
-		Play.Do("key f");
+		Play.Do("click GetSleep");
 		Host.RunSeconds(1);
 		Assert.True(Play.Get<GuiManager>().sleepHud.enabled);
 		Assert.Null(Play.Text("CondText"));
@@ -85,6 +85,13 @@ public class CampTests
 		Assert.Equal("0", Play.Text("PlrMoney"));
 		Play.Do("click CloseInv");
 		Assert.True(Play.Get<GuiManager>().guiControl.activeSelf);
+		Plr.curHunger = 50;
+		Play.Do("click BtnInv");
+		Play.Do("click GoToBack");
+		Play.Do("click Feed Slot 1");
+		Play.Do("click FeedApply");
+		Assert.InRange(Plr.curHunger, 24.9f, 25.1f);
+		Assert.Null(feed[1].itemIcon.texture);
 		Play.NoErrors();
 	}
 
