@@ -49,6 +49,7 @@ public static partial class Scene
 		arrow.SetActive(false);
 		questMng.questArrow = arrow.transform;
 		questMng.guiFinal = guiMng.guiFinal;
+		Text("FinalText", guiMng.guiFinal.transform, 440, 400, "The expedition is over. The Zone is yours.");
 
 		// the chief in the base; the chief's talk shows the start objects
 		GameObject chief = Obj("Chief", worlds[0].transform, OnGround(Vector3.zero, 0, 14, 0));

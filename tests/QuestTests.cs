@@ -119,7 +119,7 @@ public class QuestTests
 		Assert.False(Play.Obj("Letter").activeSelf);
 		Play.Do("click CloseQuester");
 		Assert.Equal(11, PlayerPrefs.GetInt("CurQuestIndex"));
-		Assert.True(Gui.guiFinal.activeSelf);
+		Assert.Equal("The expedition is over. The Zone is yours.", Play.Text("FinalText"));
 		Play.Do("click FreePlay");
 		Assert.False(Gui.guiFinal.activeSelf);
 		Assert.True(Gui.guiControl.activeSelf);
@@ -152,6 +152,23 @@ public class QuestTests
 		Assert.Equal("QuestFinal", mng.questStatus);
 		Assert.Null(mng.questPoint);
 		Assert.False(mng.questArrow.gameObject.activeSelf);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void J25_QuestItemStaysWhenTheLootIsFull()
+	{
+		ResumeAt(9);
+		TakeQuest();
+		foreach (SlotControl slot in Play.Get<RigManager>().lootCtrls)
+		{
+			slot.itemIcon.texture = new Texture("Icon Loot Stone");
+			slot.itemSum = slot.sumLimit;
+		}
+		PickUp("Loot Journal");
+		Assert.Equal("Loot full!", Play.Text("ItemType"));
+		Assert.Equal("QuestStart", Mng.questStatus);
+		Assert.NotNull(Host.FindActive("Loot Journal"));
 		Play.NoErrors();
 	}
 
