@@ -329,7 +329,7 @@ public static partial class Scene
 		quest.questPoint = s1.transform;
 	}
 
-	// 7 QuestControl_7: the crash site; reaching it shows the wreck and clears the smoke
+	// 8 QuestControl_7: the crash site; reaching it shows the wreck and clears the smoke
 	static void BuildQuest8(Transform q)
 	{
 		QuestMessager msg = NewQuest(8, q, "Crash Site");
