@@ -65,7 +65,7 @@ public static class Program
 		foreach (GameObject go in Host.Objects)
 		{
 			GUIText text = go.GetComponent<GUIText>();
-			if (text != null && text.enabled && go.activeInHierarchy && text.text != string.Empty)
+			if (text != null && text.enabled && go.activeInHierarchy && !string.IsNullOrEmpty(text.text))
 				sb.AppendLine("  [" + go.name + "] " + text.text.Replace("\n", " "));
 		}
 		PlayerParam plr = Find<PlayerParam>();

@@ -18,6 +18,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static float fixedTime;
 		internal static bool loadPending;
+		internal static GameObject clicked;
 
 		internal static void Register(Component c)
 		{
@@ -43,6 +44,8 @@ namespace UnityEngine
 				Physics.Step();
 			}
 			StartPending();
+			if (clicked != null) Notify(clicked, "OnMouseDown", null);
+			clicked = null;
 			foreach (MonoBehaviour b in Live()) if (b.started) Call(b, "Update");
 			RunCoroutines();
 			foreach (MonoBehaviour b in Live()) if (b.started) Call(b, "LateUpdate");

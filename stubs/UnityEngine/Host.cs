@@ -213,7 +213,7 @@ namespace UnityEngine
 		{
 			GameObject go = FindActive(name);
 			if (go == null) return false;
-			Engine.Notify(go, "OnMouseDown", null);
+			Engine.clicked = go;
 			Engine.Frame();
 			return true;
 		}
