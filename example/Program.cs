@@ -67,6 +67,10 @@ public static class Program
 			GUIText text = go.GetComponent<GUIText>();
 			if (text != null && text.enabled && go.activeInHierarchy && text.text != string.Empty)
 				sb.AppendLine("  [" + go.name + "] " + text.text.Replace("\n", " "));
+			TextMesh mesh = go.GetComponent<TextMesh>();
+			if (mesh != null && go.activeInHierarchy && mesh.text != string.Empty)
+				sb.AppendLine("  [" + go.name + "] " + mesh.text);
+			if (go.name == "BaseArrow" && go.activeInHierarchy) sb.AppendLine("  [BaseArrow] points home");
 		}
 		PlayerParam plr = Find<PlayerParam>();
 		if (plr != null)
