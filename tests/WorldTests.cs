@@ -68,6 +68,20 @@ public class WorldTests
 		Play.NoErrors();
 	}
 
+	// a monster that comes back after a kill (as a dead one's removal asks) is removed with the rest
+	[Fact]
+	public void AMonsterBackFromItsResetLeavesWithTheWorld()
+	{
+		Play.NewGame();
+		Gui.enemySpawners[0].StartCoroutine("MonsterReset");
+		Host.RunSeconds(Gui.enemySpawners[0].resetTime * 1.5f);
+		Assert.Equal(4, Spawned(0, "Monsters"));
+		Play.Do("go -30 0.4 -30");
+		Host.RunSeconds(2);
+		Assert.Equal(0, Spawned(0, "Monsters"));
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void J12_TeleportFadesMovesThePlayerToTheOtherWorldAndClears()
 	{

@@ -60,6 +60,7 @@ public class SpawnerEnemy : MonoBehaviour {
 		enemyCtrl.lootScr.guiMng = guiMng;
 		enemyCtrl.guiMng = guiMng;
 		enemyCtrl.spawnCtrl = this;
+		monsters.Add(tempObj);
 	}
 
 	IEnumerator DestroyMonsters(){
