@@ -145,6 +145,8 @@ public class WorldTests
 		Play.Do("touch BtnWalk");
 		Host.RunSeconds(2);
 		Assert.True(Plr.transform.position.x > 2);
+		Play.Do("touch BtnFire");
+		Assert.Equal("Fire", Play.Get<WeapManager>().weapState);
 		Play.NoErrors();
 	}
 
