@@ -50,6 +50,25 @@ public class ItemTests
 		Play.NoErrors();
 	}
 
+	// with a bigger backpack (as the trader's sets it) the same loot stacks in its slot, weight and cost added
+	[Fact]
+	public void J17_SameItemStacksUpToTheSlotLimit()
+	{
+		Play.NewGame();
+		Play.Get<RigManager>().StartCoroutine("ChangeSlotLimit", 2);
+		for (int i = 0; i < 5; i++)
+		{
+			Pick(i, -14);
+		}
+		Assert.Equal(2, Slot("Loot Slot 0").itemSum);
+		Assert.Equal(80, Slot("Loot Slot 0").itemCost);
+		Assert.Equal(2f, Slot("Loot Slot 0").itemWeight);
+		Assert.Equal("Loot Wire", Slot("Loot Slot 1").curItemName);
+		Assert.Equal("Loot Battery", Slot("Loot Slot 2").curItemName);
+		Assert.Equal(1, Slot("Loot Slot 2").itemSum);
+		Play.NoErrors();
+	}
+
 	// one item more than the slots take: the backpack, the loot or the rod's slot (the mine wants it too)
 	[Theory]
 	[InlineData(-6, 7, "Feed full!")]
