@@ -100,7 +100,6 @@ public class ItemTests
 		Assert.True(gui.guiControl.activeSelf);
 
 		// the quest note, shown by its quest: F reads it, closing it points the quest marker at its gold
-		if (gui.questMng == null) QuestMarker(gui);
 		Play.Obj("Note Miner").SetActive(true);
 		Play.Do("go -19 0.4 -22");
 		Play.Do("key f");
@@ -110,18 +109,6 @@ public class ItemTests
 		Assert.Same(gui.pcpCtrl.prefabHud.transform, gui.questMng.questPoint);
 		Assert.Equal("Loot Gold", gui.questMng.questPoint.name);
 		Play.NoErrors();
-	}
-
-	// the quest part of the scene comes with the quest jobs; until then a bare quest manager holds the marker
-	static void QuestMarker(GuiManager gui)
-	{
-		QuestManager quest = gui.gameObject.AddComponent<QuestManager>();
-		quest.guiMng = gui;
-		quest.quests = new GameObject[0];
-		quest.distRoot = new GameObject("QuestDist").transform;
-		quest.distText = quest.distRoot.gameObject.AddComponent<TextMesh>();
-		quest.questArrow = new GameObject("QuestArrow").transform;
-		gui.questMng = quest;
 	}
 
 	[Fact]
