@@ -87,7 +87,12 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public T GetComponent<T>()
+		{
+			foreach (Component c in components)
+				if (c is T && !c.destroyed) return (T)(object)c;
+			return default(T);
+		}
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
@@ -232,7 +237,7 @@ namespace UnityEngine
 				{
 					// as Unity: an engine component copies its state, a script its serialized (public or [SerializeField]) fields
 					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
 				}
 			}

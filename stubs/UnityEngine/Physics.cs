@@ -143,18 +143,20 @@ namespace UnityEngine
 		}
 
 		// one fixed step: gravity and drag, then out of the solid colliders it fell into
-		internal void Step()
+		internal void Step(List<Collider> solids, Dictionary<Collider, Component> owners)
 		{
 			if (isKinematic || !gameObject.activeInHierarchy) return;
 			if (useGravity) velocity += Physics.gravity * 0.02f;
 			velocity *= Mathf.Clamp01(1 - drag * 0.02f);
 			transform.position += velocity * 0.02f;
-			foreach (Collider own in GetComponentsInChildren<Collider>())
+			foreach (Collider own in solids)
 			{
-				if (own.isTrigger || !own.Live) continue;
-				foreach (Collider other in Engine.colliders.ToArray())
+				Component mine;
+				if (!owners.TryGetValue(own, out mine) || mine != this) continue;
+				foreach (Collider other in solids)
 				{
-					if (other.isTrigger || !other.Live || other.Body == this || other.Body == own.Body && other.Body != null) continue;
+					Component theirs;
+					if (owners.TryGetValue(other, out theirs) && theirs == this) continue;
 					Vector3 n;
 					double depth = Physics.Depth(own, other, out n);
 					if (depth <= 0) continue;
@@ -253,20 +255,31 @@ namespace UnityEngine
 		// one fixed step: bodies move, then OnTriggerStay for every trigger pair that overlaps and OnTriggerExit for those that stopped
 		internal static void Step()
 		{
-			foreach (Rigidbody rb in Engine.bodies.ToArray()) if (rb) rb.Step();
 			Engine.colliders.RemoveAll(c => c.destroyed);
 			List<Collider> live = Engine.colliders.FindAll(c => c.Live);
+			List<Collider> triggers = live.FindAll(c => c.isTrigger);
+			Dictionary<Collider, Component> bodies = new Dictionary<Collider, Component>();
+			foreach (Collider c in live)
+			{
+				Component body = c.Body;
+				if (body != null) bodies[c] = body;
+			}
+			List<Collider> solids = live.FindAll(c => !c.isTrigger);
+			foreach (Rigidbody rb in Engine.bodies.ToArray()) if (rb) rb.Step(solids, bodies);
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
-			for (int i = 0; i < live.Count; i++)
-				for (int j = i + 1; j < live.Count; j++)
+			Dictionary<Collider, Vector3> centers = new Dictionary<Collider, Vector3>();
+			foreach (Collider c in triggers) centers[c] = c.WorldCenter;
+			foreach (Collider c in bodies.Keys) centers[c] = c.WorldCenter;
+			foreach (Collider t in triggers)
+				foreach (KeyValuePair<Collider, Component> other in bodies)
 				{
-					Collider a = live[i], b = live[j];
-					if (!a.isTrigger && !b.isTrigger) continue;
-					Component ba = a.Body, bb = b.Body;
-					if (ba == null && bb == null || ba != null && ba == bb) continue;
-					Vector3 n;
-					if (Depth(a, b, out n) <= 0) continue;
-					now.Add(Tuple.Create(a, b));
+					Collider c = other.Key;
+					Component tb;
+					if (c == t || bodies.TryGetValue(t, out tb) && tb == other.Value) continue;
+					if (Distance(centers[t], centers[c]) >= t.WorldRadius + c.WorldRadius) continue;
+					// one entry a pair, in the order the colliders were made
+					int ti = Engine.colliders.IndexOf(t), ci = Engine.colliders.IndexOf(c);
+					now.Add(ti < ci ? Tuple.Create(t, c) : Tuple.Create(c, t));
 				}
 			foreach (Tuple<Collider, Collider> p in now)
 			{
