@@ -90,6 +90,10 @@ public class FishingTests
 	public void J42_DetectorFindsTheGoldAndTheSpadeDigsItOut()
 	{
 		NewGameWith(6, -15, -27);
+		Play.Do("key 4");
+		Host.RunSeconds(1.5f);
+		Play.Do("key 6");
+		Host.RunSeconds(1.5f);
 		Vector3 g = Gold.transform.position;
 		Play.Do(string.Format(CultureInfo.InvariantCulture, "go {0} 0.4 {1}", g.x, g.z - 1.2f));
 		Host.RunSeconds(0.5f);

@@ -133,8 +133,11 @@ namespace UnityEngine
 		{
 			if (active == value) return;
 			bool was = activeInHierarchy;
+			MonoBehaviour[] live = was && !value ? GetComponentsInChildren<MonoBehaviour>() : null;
 			active = value;
 			if (was && !activeInHierarchy) Engine.StopCoroutinesBelow(this);
+			// the behaviours it turns off get OnDisable, as in Unity
+			if (live != null) foreach (MonoBehaviour b in live) if (b.enabled) Engine.Call(b, "OnDisable");
 		}
 
 		public bool CompareTag(string t) { return tag == t; }

@@ -34,6 +34,11 @@ public class SearchControl : MonoBehaviour {
 		}
 	}
 	
+	// Put away while scanning: scan again when taken.
+	void OnDisable () {
+		scanOrder = true;
+	}
+	
 	// Scanning delay.
 	IEnumerator ScanDelay () {
 		yield return new WaitForSeconds(scanDelay);
