@@ -80,8 +80,9 @@ public static class Program
 				plr.allive ? "" : "  DEAD"));
 		RigManager rig = Find<RigManager>();
 		if (rig != null) sb.AppendLine("  money " + rig.plrMoneySum + " EC  slot limit " + rig.rigSlotLimit);
+		// the player's slots and the store's (not the trader's wares, slot types Ship*)
 		foreach (SlotControl slot in FindAll<SlotControl>())
-			if (slot.itemIcon != null && slot.itemIcon.texture)
+			if (slot.itemIcon != null && slot.itemIcon.texture && !slot.slotType.ToString().StartsWith("Ship"))
 				sb.AppendLine("  slot " + slot.name + ": " + slot.curItemName + (slot.itemSum > 0 ? " x" + slot.itemSum : ""));
 		GuiManager gui = Find<GuiManager>();
 		if (gui != null && gui.gameWorlds != null)
