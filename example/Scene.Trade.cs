@@ -5,7 +5,8 @@ using UnityEngine;
 
 public static partial class Scene
 {
-	// the trader at (8, 8), the store at (-8, 8) (Scene.BuildBase); what they sell and keep lives in Goods
+	// the trader at (8, 8), the store at (-8, 8) (Scene.BuildBase); what they sell and keep lives in Goods;
+	// built after the camp (Scene.Build), whose raw and cooked food the trader's lists name
 	static Transform goods;
 
 	static partial void BuildTradeJobs()
@@ -35,19 +36,13 @@ public static partial class Scene
 		Ware(Own(Item("Scaner Bio", ItemType.ExpKit, "", "", 400, "Bio scanner: marks you on the map.", "Биосканер: метка на карте.")), SlotType.ShipScaner, t, n++);
 		Ware(Own(Item("Scaner Med", ItemType.ExpKit, "", "", 250, "Med scanner: shows your states.", "Медсканер: показывает состояние.")), SlotType.ShipScaner, t, n++);
 
-		// the kinds the saved feed and loot slots are restored by (SlotControl.Start), by name: the wares and
-		// the other food and loot; the camp's raw and cooked food (Scene.Camp.cs) comes later: own kinds of its values
+		// the kinds the saved feed and loot slots are restored by (SlotControl.Start), by name: the wares and the other
+		// food and loot; food and loot give their info once started (active copies), raw loot its own (the templates)
 		PicupControl mushrooms = System.Array.Find(guiMng.forageSpawners[0].foragePrefabs, f => f.name == "Loot Mushrooms").GetComponent<PicupControl>();
-		PicupControl feedFishKind = Own(Item("Feed Fish", ItemType.Food, "Feed", "25", 30, "Fried fish.", "Жареная рыба."));
-		PicupControl feedPorkKind = Own(Item("Feed Pork", ItemType.Food, "Feed", "35", 40, "Roast pork.", "Жареная свинина."));
-		PicupControl lootFishKind = Own(Item("Loot Fish", ItemType.Loot, "Raw", "", 20, "Raw fish, cook it on a bonfire.", "Сырая рыба, приготовьте на костре."));
-		lootFishKind.prefabHud = feedFishKind.gameObject;
-		PicupControl lootPorkKind = Own(Item("Loot Pork", ItemType.Loot, "Raw", "", 25, "Raw pork, cook it on a bonfire.", "Сырая свинина, приготовьте на костре."));
-		lootPorkKind.prefabHud = feedPorkKind.gameObject;
 		PicupControl[] feedKinds =
 		{
-			Goods(itemCloudberry, PicupType.Real), Goods(itemBirchSup, PicupType.Real), Goods(itemCranberry, PicupType.Real),
-			Goods(itemMushroom, PicupType.Real), Goods(mushrooms.prefabHud, PicupType.Real), feedFishKind, feedPorkKind
+			Goods(itemCloudberry, PicupType.Real), Goods(itemBirchSup, PicupType.Real), Goods(itemCranberry, PicupType.Real), Goods(itemMushroom, PicupType.Real),
+			Goods(mushrooms.prefabHud, PicupType.Real), Goods(feedFish.gameObject, PicupType.Real), Goods(feedPork.gameObject, PicupType.Real)
 		};
 		traderCtrl.feedPcpCtrl = new PicupControl[feedWares.Length + feedKinds.Length];
 		feedWares.CopyTo(traderCtrl.feedPcpCtrl, 0);
@@ -55,8 +50,7 @@ public static partial class Scene
 		traderCtrl.lootPcpCtrl = new PicupControl[]
 		{
 			Goods(lootBattery, PicupType.Real), Goods(lootWire, PicupType.Real), Goods(itemFlorum, PicupType.Real), Goods(itemAlienfact, PicupType.Real),
-			GoldKind(), Goods(monster.GetComponent<EnemyControl>().lootScr.gameObject, PicupType.Real),
-			Goods(mushrooms.gameObject, PicupType.Real), lootFishKind, lootPorkKind
+			GoldKind(), Goods(monster.GetComponent<EnemyControl>().lootScr.gameObject, PicupType.Real), mushrooms, lootFish, lootPork
 		};
 	}
 

@@ -56,9 +56,9 @@ public static partial class Scene
 		BuildItemJobs();
 		BuildMenuJobs();
 		BuildWorldJobs();
-		BuildTradeJobs();
 		BuildQuestJobs();
 		BuildCampJobs();
+		BuildTradeJobs();
 		BuildCombatJobs();
 		BuildHazardJobs();
 		BuildFishingJobs();
