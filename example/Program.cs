@@ -78,6 +78,9 @@ public static class Program
 				"  condition {0:f0}  thirst {1:f0}  hunger {2:f0}  bleeding {3:f0}  poison {4:f0}  freeze {5:f0}  anomaly {6:f0}  mental {7:f0}{8}",
 				plr.curCondition, plr.curDrying, plr.curHunger, plr.curBleeding, plr.curPoison, plr.curFreeze, plr.curAnomaly, plr.curMental,
 				plr.allive ? "" : "  DEAD"));
+		if (plr != null && plr.drying != null && plr.drying.transform.parent.gameObject.activeInHierarchy)
+			foreach (GUITexture icon in new[] { plr.drying, plr.hunger, plr.freeze, plr.bleeding, plr.poison, plr.anomaly, plr.mental })
+				if (icon.gameObject.activeSelf) sb.AppendLine("  state icon " + icon.name);
 		RigManager rig = Find<RigManager>();
 		if (rig != null) sb.AppendLine("  money " + rig.plrMoneySum + " EC  slot limit " + rig.rigSlotLimit);
 		foreach (SlotControl slot in FindAll<SlotControl>())
@@ -87,6 +90,7 @@ public static class Program
 		if (gui != null && gui.gameWorlds != null)
 			for (int i = 0; i < gui.gameWorlds.Length; i++)
 				if (gui.gameWorlds[i] && gui.gameWorlds[i].activeSelf) sb.AppendLine("  world " + i + " (" + gui.gameWorlds[i].name + ")");
+		if (gui != null && gui.deathHud != null && gui.deathHud.enabled) sb.AppendLine("  death screen");
 		if (gui != null && gui.weapMng != null) sb.AppendLine("  weapon " + gui.weapMng.curWeaponIndex + " (" + gui.weapMng.weapState + ")");
 		ClockControl clock = Find<ClockControl>();
 		if (clock != null) sb.AppendLine(string.Format("  clock {0:00}:{1:00}", clock.hours, clock.minutes));

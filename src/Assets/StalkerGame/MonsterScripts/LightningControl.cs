@@ -55,7 +55,7 @@ public class LightningControl : MonoBehaviour {
 // Use this for initialization
 	void Start(){
 		efxTimer = Time.time + efxDelay;
-		basePos = transform.position;
+		basePos = new Vector2(transform.position.x, transform.position.z);
 		curDamage = guiMng.plrParam.anomalyDamage*500;
 	}
 

@@ -48,7 +48,7 @@ public class PlasmoidControl : MonoBehaviour {
 	private bool plrInZone;
 
 	void Start(){
-		basePos = transform.position;
+		basePos = new Vector2(transform.position.x, transform.position.z);
 		haloScale = halo.localScale.x;
 		col.radius = damageRadius;
 		col.center = new Vector3(0, -transform.position.y, 0);
@@ -94,7 +94,7 @@ public class PlasmoidControl : MonoBehaviour {
 		}
 		transform.forward = Vector3.Lerp(transform.forward, targetDir, Time.deltaTime * rotSpeed * 2);
 		transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y, 0);
-		transform.Translate(transform.forward * moveSpeed * Time.deltaTime);
+		transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
 		float lightDist = Vector3.Distance(player.position, transform.position);
         sound.volume = 1/(lightDist*soundAttenuation);
 	}

@@ -35,7 +35,7 @@ public class PoisonFogControl : MonoBehaviour {
 	private bool plrInZone;
 
 	void Start(){
-		basePos = transform.position;
+		basePos = new Vector2(transform.position.x, transform.position.z);
 		col.radius = damageRadius;
 		col.center = new Vector3(0, -transform.position.y, 0);
 	}
@@ -75,7 +75,7 @@ public class PoisonFogControl : MonoBehaviour {
 		targetDir = targetPos - transform.position;
 		transform.forward = Vector3.Lerp(transform.forward, targetDir, Time.deltaTime * rotSpeed * 2);
 		transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y, 0);
-		transform.Translate(transform.forward * moveSpeed * Time.deltaTime);
+		transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
 	}
 	
 	void OnTriggerStay(Collider hit){
