@@ -193,11 +193,11 @@ public static partial class Scene
 		CharacterController mover = player.AddComponent<CharacterController>();
 		mover.radius = 0.4f;
 
-		// enabled by GuiManager.StartGame
-		plrCtrl = player.AddComponent<PlayerControl>();
-		plrCtrl.enabled = false;
+		// enabled by GuiManager.StartGame; PlayerParam starts first: it keeps the base position before a saved one is set
 		plrParam = player.AddComponent<PlayerParam>();
 		plrParam.enabled = false;
+		plrCtrl = player.AddComponent<PlayerControl>();
+		plrCtrl.enabled = false;
 		weapMng = player.AddComponent<WeapManager>();
 		weapMng.enabled = false;
 

@@ -141,6 +141,28 @@ public class HazardTests
 		Play.NoErrors();
 	}
 
+	// a game saved in the swamp and resumed: death still brings the player back to the base of world 0
+	[Fact]
+	public void J37_DeathAfterResumeInTheSwampRespawnsAtTheBase()
+	{
+		Play.Start();
+		PlayerPrefs.SetInt("PlrMoneySum", 0);
+		PlayerPrefs.SetInt("CurWorldIndex", 1);
+		PlayerPrefs.SetFloat("Pos X", 120);
+		PlayerPrefs.SetFloat("Pos Y", 0.4f);
+		PlayerPrefs.SetFloat("Pos Z", -20);
+		PlayerPrefs.SetFloat("Condition", 2);
+		PlayerPrefs.SetFloat("Bleeding", 50);
+		Play.Do("click Resume");
+		Host.RunSeconds(15);
+		PlayerParam plr = Plr;
+		Assert.True(plr.allive);
+		Assert.Equal(new Vector3(0, 0.4f, 0), plr.transform.position);
+		Assert.True(Play.Get<GuiManager>().gameWorlds[0].activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("Achievement 5"));
+		Play.NoErrors();
+	}
+
 	// each anomaly in its zone: the damage (the fog poisons), the icon (not the fog's), the view turns, the run slows
 	[Theory]
 	[InlineData(40, true, "Walk")]
