@@ -23,7 +23,8 @@ public class HazardTests
 			.Where(i => i.gameObject.activeInHierarchy).Select(i => i.name).ToArray();
 	}
 
-	// a saved game with high states: their icons show, they hurt, the low condition beats the heart and turns the view
+	// a saved game with high states: their icons show, they hurt, the low condition beats the heart and turns the view;
+	// the bar is red and as long as the condition
 	[Fact]
 	public void J36_SavedStatesShowIconsAndHurt()
 	{
@@ -43,6 +44,7 @@ public class HazardTests
 		Assert.True(plr.damageSound.isPlaying);
 		Assert.NotEqual(Vector3.zero, plr.kamera.localEulerAngles);
 		Assert.True(plr.condBar.color.r > 0.9f && plr.condBar.color.g < 0.3f);
+		Assert.InRange(plr.condBar.pixelInset.width, 3 * plr.curCondition - 2, 3 * plr.curCondition + 2);
 		Play.NoErrors();
 	}
 
