@@ -96,7 +96,7 @@ public static partial class Scene
 
 		// active in the game GUI, no collider; not a pick-up (Real), so Picuped keeps them; they cost nothing
 		Transform cooked = Obj("CookedItems", guiGame.transform).transform;
-		rigMng.itemCtrls = new PicupControl[] { CookedItem(feedFish, cooked), CookedItem(feedPork, cooked) };
+		rigMng.itemCtrls = Append(Append(rigMng.itemCtrls, CookedItem(feedFish, cooked)), CookedItem(feedPork, cooked));
 	}
 
 	static PicupControl CookedItem(PicupControl template, Transform parent)
