@@ -88,6 +88,8 @@ public static class Program
 			for (int i = 0; i < gui.gameWorlds.Length; i++)
 				if (gui.gameWorlds[i] && gui.gameWorlds[i].activeSelf) sb.AppendLine("  world " + i + " (" + gui.gameWorlds[i].name + ")");
 		if (gui != null && gui.weapMng != null) sb.AppendLine("  weapon " + gui.weapMng.curWeaponIndex + " (" + gui.weapMng.weapState + ")");
+		foreach (EnemyControl enemy in FindAll<EnemyControl>())
+			if (enemy.gameObject.activeInHierarchy) sb.AppendLine("  monster " + enemy.name + " at " + enemy.transform.position + (enemy.allive ? "" : " dead"));
 		ClockControl clock = Find<ClockControl>();
 		if (clock != null) sb.AppendLine(string.Format("  clock {0:00}:{1:00}", clock.hours, clock.minutes));
 		QuestManager quest = Find<QuestManager>();
