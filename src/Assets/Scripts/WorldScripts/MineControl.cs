@@ -59,7 +59,7 @@ public class MineControl : MonoBehaviour {
 			}
 			// Causes damage to the object.
 			if (hit.tag == "Body" || hit.tag == "Head") {
-				hit.SendMessage("ApplyDamage", totalDamage, SendMessageOptions.DontRequireReceiver);
+				hit.GetComponent<DamageManager>().ApplyDamage(totalDamage, tag);
 			}
 			else if (hit.tag == "Player") {
 				hit.SendMessage("ApplyCondition", totalDamage, SendMessageOptions.DontRequireReceiver);
