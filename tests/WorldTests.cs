@@ -36,7 +36,8 @@ public class WorldTests
 		Assert.Equal(1, Spawned(0, "Hidings"));
 		Transform[] monsters = Gui.gameWorlds[0].transform.Find("Monsters").Cast<Transform>().ToArray();
 		Assert.Equal(3, monsters.Select(m => m.position).Distinct().Count()); // each on a free point of its own
-		Assert.All(monsters, m => Assert.Contains(Gui.enemySpawners[0].resPoints, p => p.position == m.position));
+		// each near a point of its own (they patrol from there)
+		Assert.All(monsters, m => Assert.Contains(Gui.enemySpawners[0].resPoints, p => Vector3.Distance(p.position, m.position) < 6));
 		Assert.Equal(9, Gui.gameWorlds[0].transform.Find("Items").Cast<Transform>().Select(t => t.position).Distinct().Count());
 		SpawnerHiding hiding = Gui.hidingSpawners[0];
 		PicupControl note = hiding.noteCtrls.Single(n => n.gameObject.activeSelf);
