@@ -90,6 +90,8 @@ public static class Program
 		if (gui != null && gui.weapMng != null) sb.AppendLine("  weapon " + gui.weapMng.curWeaponIndex + " (" + gui.weapMng.weapState + ")");
 		foreach (EnemyControl enemy in FindAll<EnemyControl>())
 			if (enemy.gameObject.activeInHierarchy) sb.AppendLine("  monster " + enemy.name + " at " + enemy.transform.position + (enemy.allive ? "" : " dead"));
+		foreach (KeeperControl keeper in FindAll<KeeperControl>())
+			if (keeper.gameObject.activeInHierarchy) sb.AppendLine("  keeper at " + keeper.transform.position + (!keeper.enabled ? " facing you" : keeper.targetObj ? " shooting at " + keeper.targetObj.name : ""));
 		ClockControl clock = Find<ClockControl>();
 		if (clock != null) sb.AppendLine(string.Format("  clock {0:00}:{1:00}", clock.hours, clock.minutes));
 		QuestManager quest = Find<QuestManager>();

@@ -10,7 +10,7 @@ public static partial class Scene
 	static MineControl mineCtrl;
 
 	// the keeper's post, and the range: the player stands at RangeAt and looks north (+z) at the targets
-	static readonly Vector2 KeeperAt = new Vector2(45, 0), RangeAt = new Vector2(30, -20);
+	static readonly Vector2 KeeperAt = new Vector2(55, -12), RangeAt = new Vector2(30, -20);
 
 	static partial void BuildCombatJobs()
 	{

@@ -209,6 +209,8 @@ public class CombatTests
 		Play.NewGame();
 		KeeperControl k = Play.Get<KeeperControl>();
 		Vector3 post = k.transform.position;
+		for (int i = 0; i < 30 && k.transform.position == post; i++) Host.RunSeconds(1);
+		Assert.NotEqual(post, k.transform.position); // he patrols
 		EnemyControl m = Play.All<EnemyControl>().Where(e => e.gameObject.activeInHierarchy).OrderBy(e => Vector3.Distance(e.transform.position, post)).First();
 		Play.Do("go " + (m.transform.position.x - 10) + " 0.4 " + m.transform.position.z);
 		Host.RunSeconds(2);
