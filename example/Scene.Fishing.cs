@@ -15,7 +15,6 @@ public static partial class Scene
 	{
 		BuildFishPlace();
 		BuildSpining();
-		BuildBlastMine();
 		BuildDetector();
 	}
 
@@ -76,22 +75,6 @@ public static partial class Scene
 		{
 			spining.visualFishs[i] = Obj("Fish " + sizes[i], rod, new Vector3(0, -0.3f, 0.8f)).AddComponent<Renderer>();
 		}
-	}
-
-	// the mine's explosion (unless the combat part wired it already): FishPlaceControl sets it off in the water
-	static void BuildBlastMine()
-	{
-		if (pickupBlastMine.GetComponent<MineControl>())
-		{
-			return;
-		}
-		MineControl mine = pickupBlastMine.AddComponent<MineControl>();
-		mine.pcpCtrl = pickupBlastMine.GetComponent<PicupControl>();
-		mine.render = Obj("Model", pickupBlastMine.transform).AddComponent<Renderer>();
-		mine.sound = pickupBlastMine.AddComponent<AudioSource>();
-		mine.sound.clip = Clip("Mine Blast", 2f);
-		mine.explosion = Obj("Explosion", pickupBlastMine.transform);
-		mine.explosion.SetActive(false);
 	}
 
 	// the detector: its sensor a metre ahead near the ground scans for the buried gold (Default layer),

@@ -168,7 +168,6 @@ public static partial class Scene
 		}
 		enemy.lootScr = QuestItem("Loot Meat", go.transform, Vector3.zero, ItemType.Loot, PicupType.Quest, null, false);
 		enemy.lootCol = go.AddComponent<CapsuleCollider>();
-		enemy.lootCol.isTrigger = true;
 		enemy.marker = Obj("Marker", go.transform, new Vector3(0, 2.5f, 0)).AddComponent<Renderer>();
 		enemy.actionSound = Sound("ActionSound", go.transform, 1f);
 		enemy.steepSound = Sound("StepSound", go.transform, 0.4f);
