@@ -1024,6 +1024,7 @@ public class GuiManager : MonoBehaviour
 				//save loot - every item all params
 				if(saveDataSlot.slotType == SlotType.Loot)
 				{
+					PlayerPrefs.SetInt(saveDataSlot.name + "Sum", saveDataSlot.itemSum);
 					PlayerPrefs.SetInt(saveDataSlot.name + "Cost", saveDataSlot.itemCost);
 					PlayerPrefs.SetFloat(saveDataSlot.name + "Weight", saveDataSlot.itemWeight);
 				}

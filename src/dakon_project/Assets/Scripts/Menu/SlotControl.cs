@@ -38,7 +38,7 @@ public class SlotControl : MonoBehaviour {
         }
         baseItemInfo = curItemInfo;
 
-        if (slotType == SlotType.Store && PlayerPrefs.HasKey(gameObject.name)) {
+        if (slotType == SlotType.Rigging && PlayerPrefs.HasKey(gameObject.name)) {
             foreach (PicupControl ctrl in guiMng.storeCtrl.pcpCtrl) {
                 if (ctrl.name == PlayerPrefs.GetString(gameObject.name)) {
                     pcpCtrl = ctrl;
