@@ -95,42 +95,16 @@ public static partial class Scene
 		return sound;
 	}
 
-	// the mozgolom: a monster (as the quest monsters are wired) whose MozgolomControl reaches the player's mind
+	// the mozgolom: a monster wired as the quest monsters are, whose MozgolomControl reaches the player's mind
 	static void BuildMozgolom(Transform w, Vector3 position)
 	{
-		const string name = "Mozgolom";
-		GameObject go = Obj(name, w, position);
-		go.tag = "Body";
-		go.layer = 9;
-		EnemyControl enemy = go.AddComponent<EnemyControl>();
-		enemy.mover = go.AddComponent<CharacterController>();
-		enemy.mover.radius = 0.6f;
-		enemy.mover.center = new Vector3(0, 1, 0.1f);
-		go.AddComponent<DamageManager>().enemyScr = enemy;
-		enemy.enemyType = EnemyType.Loot;
-		enemy.panicType = EnemyType.Loot;
-		enemy.enemyMask = (LayerMask)(1 << 12);
-		enemy.barrierMask = (LayerMask)(1 << 0);
-		enemy.guiMng = guiMng;
-		enemy.animator = go.AddComponent<Animation>();
-		foreach (string clip in new string[] { "Idle", "Walk", "Run", "Attack0", "Hit0", "Die" })
-		{
-			AddClip(enemy.animator, name + clip, clip == "Die" ? 1.5f : 1f);
-		}
-		enemy.lootScr = Item("Loot Brain", ItemType.Loot, "", "", 250, "Mozgolom's brain.", "Мозг мозголома.");
-		enemy.lootScr.picupType = PicupType.Quest;
-		enemy.lootScr.GetComponent<SphereCollider>().enabled = false;
-		enemy.lootScr.transform.SetParent(go.transform, false);
-		enemy.lootCol = go.AddComponent<CapsuleCollider>();
-		enemy.lootCol.isTrigger = true;
-		enemy.marker = Obj("Marker", go.transform, new Vector3(0, 2.5f, 0)).AddComponent<Renderer>();
-		enemy.actionSound = Sound("ActionSound", go.transform, 1f);
-		enemy.steepSound = Sound("StepSound", go.transform, 0.4f);
-		enemy.steepClips = new AudioClip[] { Clip("Mozgolom Step", 0.4f) };
-		enemy.attackClips = new AudioClip[] { Clip("Mozgolom Howl", 1f), Clip("Mozgolom Strike", 0.5f) };
-		enemy.damageClips = new AudioClip[] { Clip("Mozgolom Death", 1f), Clip("Mozgolom Hurt", 0.5f) };
-		enemy.msgColor = Color.white;
-		mozgolom = go.AddComponent<MozgolomControl>();
+		EnemyControl enemy = QuestMonster("Mozgolom", w, null);
+		enemy.transform.position = position;
+		enemy.lootScr.name = "Loot Brain";
+		enemy.lootScr.itemInfoEn = "Mozgolom's brain.";
+		enemy.lootScr.itemInfoRu = "Мозг мозголома.";
+		enemy.gameObject.SetActive(true);
+		mozgolom = enemy.gameObject.AddComponent<MozgolomControl>();
 		mozgolom.enemyCtrl = enemy;
 	}
 }

@@ -38,6 +38,22 @@ public static class Play
 		Host.RunSeconds(10);
 	}
 
+	// a saved game after the chief's talk with 1000 EC and more saved keys (name, value, ...), resumed
+	public static void ResumeWith(params object[] keys)
+	{
+		Host.Reset(1);
+		PlayerPrefs.SetInt("PlrMoneySum", 1000);
+		PlayerPrefs.SetInt("ChiefDialogPassed", 1);
+		for (int i = 0; i < keys.Length; i += 2)
+		{
+			if (keys[i + 1] is string) PlayerPrefs.SetString((string)keys[i], (string)keys[i + 1]);
+			else if (keys[i + 1] is float) PlayerPrefs.SetFloat((string)keys[i], (float)keys[i + 1]);
+			else PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
+		}
+		Host.SetSceneBuilder(Scene.Build);
+		Resume();
+	}
+
 	// one command of the example (wait, key, mouse, click, touch, swipe, go, show)
 	public static string Do(string command) { return Program.Run(command); }
 

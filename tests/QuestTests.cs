@@ -12,12 +12,7 @@ public class QuestTests
 	// a saved game after the chief's talk, at the given quest, resumed at the chief
 	static void ResumeAt(int questIndex)
 	{
-		Host.Reset(1);
-		PlayerPrefs.SetInt("PlrMoneySum", 0);
-		PlayerPrefs.SetInt("ChiefDialogPassed", 1);
-		PlayerPrefs.SetInt("CurQuestIndex", questIndex);
-		Host.SetSceneBuilder(Scene.Build);
-		Play.Resume();
+		Play.ResumeWith("PlrMoneySum", 0, "CurQuestIndex", questIndex);
 		Play.Do("go 0 0.4 14");
 	}
 

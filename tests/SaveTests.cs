@@ -34,22 +34,6 @@ public class SaveTests
 			.Where(l => l.StartsWith("  slot ") || l.StartsWith("  money") || l.StartsWith("  world") || l.StartsWith("  player at")).ToArray();
 	}
 
-	// a saved game (after the chief's talk) with more saved keys, resumed
-	static void ResumeWith(params object[] keys)
-	{
-		Host.Reset(1);
-		PlayerPrefs.SetInt("PlrMoneySum", 100);
-		PlayerPrefs.SetInt("ChiefDialogPassed", 1);
-		for (int i = 0; i < keys.Length; i += 2)
-		{
-			if (keys[i + 1] is string) PlayerPrefs.SetString((string)keys[i], (string)keys[i + 1]);
-			else if (keys[i + 1] is float) PlayerPrefs.SetFloat((string)keys[i], (float)keys[i + 1]);
-			else PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
-		}
-		Host.SetSceneBuilder(Scene.Build);
-		Play.Resume();
-	}
-
 	[Fact]
 	public void J43_SaveInTheSwampQuitAndResumeGivesAllBack()
 	{
@@ -110,7 +94,7 @@ public class SaveTests
 	[InlineData("Mask", "Gas Mask", "PoisonGuard", 2)]
 	public void SavedRigSlotsComeBack(string slot, string item, string key, int value)
 	{
-		ResumeWith(slot, item, slot + "Sum", 0, key, key.EndsWith("Guard") ? (object)(float)value : value);
+		Play.ResumeWith(slot, item, slot + "Sum", 0, key, key.EndsWith("Guard") ? (object)(float)value : value);
 		Assert.Equal(item, Slot(slot).curItemName);
 		Assert.NotNull(Slot(slot).itemIcon.texture);
 		if (slot == "2")
@@ -120,7 +104,7 @@ public class SaveTests
 			Assert.Contains(weap.gameObject, Gui.weapMng.curWeapons);
 		}
 		else Assert.Equal(value, key == "FreezeGuard" ? Plr.freezeGuard : Plr.poisonGuard);
-		Assert.Equal(100, Gui.rigMng.plrMoneySum);
+		Assert.Equal(1000, Gui.rigMng.plrMoneySum);
 		Play.NoErrors();
 	}
 
@@ -128,7 +112,7 @@ public class SaveTests
 	[Fact]
 	public void SavedStoreSlotKeepsItsWeapon()
 	{
-		ResumeWith("Store Pistol 0", "Pistol", "PistolCageRest", 5);
+		Play.ResumeWith("Store Pistol 0", "Pistol", "PistolCageRest", 5);
 		TakeAt(-8, 8);
 		Host.RunSeconds(0.1f);
 		Assert.Equal(0, Gui.weaponRoots[2].childCount);
@@ -144,7 +128,7 @@ public class SaveTests
 	[Fact]
 	public void SavingAgainKeepsLootAndDropsClearedSlots()
 	{
-		ResumeWith("SlotLimit", 3, "Feed Slot 0", "Feed Water", "Feed Slot 0Sum", 2,
+		Play.ResumeWith("SlotLimit", 3, "Feed Slot 0", "Feed Water", "Feed Slot 0Sum", 2,
 			"Loot Slot 0", "Loot Fish", "Loot Slot 0Sum", 2, "Loot Slot 0Cost", 40, "Loot Slot 0Weight", 2.5f);
 		TakeAt(4, -15);
 		Play.Do("click BtnInv");

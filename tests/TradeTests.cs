@@ -9,22 +9,6 @@ public class TradeTests
 	static GuiManager Gui { get { return Play.Get<GuiManager>(); } }
 	static SlotControl Slot(string name) { return Play.All<SlotControl>().First(s => s.name == name); }
 
-	// a saved game after the chief's talk, resumed; more saved keys as given (name, value)
-	static void ResumeWith(params object[] keys)
-	{
-		Host.Reset(1);
-		PlayerPrefs.SetInt("PlrMoneySum", 1000);
-		PlayerPrefs.SetInt("ChiefDialogPassed", 1);
-		for (int i = 0; i < keys.Length; i += 2)
-		{
-			if (keys[i + 1] is string) PlayerPrefs.SetString((string)keys[i], (string)keys[i + 1]);
-			else if (keys[i + 1] is float) PlayerPrefs.SetFloat((string)keys[i], (float)keys[i + 1]);
-			else PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
-		}
-		Host.SetSceneBuilder(Scene.Build);
-		Play.Resume();
-	}
-
 	static void Buy(string ware)
 	{
 		Play.Do("click Trade " + ware);
@@ -85,7 +69,7 @@ public class TradeTests
 	[InlineData("Gun", "You haven`t got enough money to buy it!")]
 	public void J21_TradeBuyRefusesWhatIsOwnedOrTooDear(string ware, string message)
 	{
-		ResumeWith("SlotLimit", 3, "MedScaner", 1);
+		Play.ResumeWith("SlotLimit", 3, "MedScaner", 1);
 		Play.Do("go 8 0.4 8");
 		Play.Do("click OpenTrader");
 		Buy(ware);
@@ -103,7 +87,7 @@ public class TradeTests
 	[InlineData("Loot Slot 0", "Loot Fish", 1, "Raw fish, cook it on a bonfire. (1.50 Kg)")]
 	public void J21_SavedSlotsComeBackByKind(string slot, string item, int sum, string info)
 	{
-		ResumeWith(slot, item, slot + "Sum", sum, slot + "Cost", 30, slot + "Weight", 1.5f);
+		Play.ResumeWith(slot, item, slot + "Sum", sum, slot + "Cost", 30, slot + "Weight", 1.5f);
 		SlotControl ctrl = Slot(slot);
 		Assert.Equal(item, ctrl.curItemName);
 		Assert.Equal(sum, ctrl.itemSum);
