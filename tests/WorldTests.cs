@@ -194,7 +194,8 @@ public class WorldTests
 	{
 		Play.NewGame();
 		WeapManager weap = Play.Get<WeapManager>();
-		Object.Instantiate(Play.Obj("EmptyWp")).transform.SetParent(weap.weaponRoots[1], false); // something in hand 1
+		Play.Do("go -3 0.4 -18"); // the knife of the stash
+		Play.Do("key f");
 		Play.Do("key 1");
 		Host.RunSeconds(1);
 		Assert.Equal(1, weap.curWeaponIndex);
