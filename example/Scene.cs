@@ -1,7 +1,7 @@
 // The scene as Unity would load it: the main menu, the story, the game GUI, the player and two worlds,
 // built in plain code with the Unity API. Art and sounds are blank placeholders (stand-in constructors).
 // Screen 1280x720: every GUI object sits at viewport (0,0,0) with scale 0, and its pixelInset (textures)
-// or pixelOffset (texts) places it. Other files of this partial class add their objects in BuildJobs.
+// or pixelOffset (texts) places it. Other files of this partial class add the objects of their jobs (Build*Jobs).
 using UnityEngine;
 
 public static partial class Scene

@@ -231,12 +231,6 @@ namespace UnityEngine
 				if (!c.done && (!c.owner || !c.owner.gameObject.activeInHierarchy)) Finish(c);
 		}
 
-		internal static IEnumerator InvokeLater(MonoBehaviour b, string name, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Call(b, name);
-		}
-
 		// ---------- destruction ----------
 
 		internal static void ScheduleDestroy(Object obj, float delay)
@@ -298,8 +292,6 @@ namespace UnityEngine
 		public static void Log(object message) { Host.Write("[Log] " + message); }
 		public static void LogWarning(object message) { Host.Write("[Warning] " + message); }
 		public static void LogError(object message) { Host.Write("[Error] " + message); }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public static class Time
@@ -309,6 +301,5 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get { return 0.02f * timeScale; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 }

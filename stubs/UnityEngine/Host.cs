@@ -24,13 +24,10 @@ namespace UnityEngine
 		internal static readonly List<Touch> touchList = new List<Touch>();
 
 		public static bool GetKeyDown(string key) { return keysDown.Contains(key); }
-		public static bool GetKey(string key) { return keysDown.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Vector3 mousePosition { get; internal set; }
 
 		internal static void EndFrame()
 		{

@@ -11,11 +11,6 @@ namespace UnityEngine
 		public Texture(string name) { this.name = name; }
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { }
-	}
-
 	public class Material : Object
 	{
 		public Color color = Color.white;
@@ -33,8 +28,6 @@ namespace UnityEngine
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 		internal override void AfterClone() { material = new Material(material.name) { color = material.color }; }
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class ParticleSystem : Component
 	{
@@ -86,17 +79,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float farClipPlane = 1000f;
-		public float nearClipPlane = 0.3f;
 		public float fieldOfView = 60f;
-
-		public static Camera main
-		{
-			get
-			{
-				GameObject go = GameObject.FindWithTag("MainCamera");
-				return go != null ? go.GetComponent<Camera>() : null;
-			}
-		}
 
 		// a ray from the camera through a screen point, with the camera's vertical field of view
 		public Ray ScreenPointToRay(Vector3 screenPoint)
@@ -201,11 +184,9 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool playOnAwake;
 		float playStart = -1;
 
 		public void Play() { playStart = clip != null ? Time.time : -1; }
-		public void PlayOneShot(AudioClip oneShot) { }
 		public void Stop() { playStart = -1; }
 		public bool isPlaying
 		{
@@ -215,7 +196,5 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 }

@@ -68,14 +68,6 @@ namespace UnityEngine
 		internal override Vector3 Center { get { return center; } }
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 size = Vector3.one;
-		public Vector3 center;
-		internal override float Radius { get { return Mathf.Max(size.x, Mathf.Max(size.y, size.z)) / 2; } }
-		internal override Vector3 Center { get { return center; } }
-	}
-
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public class CharacterController : Collider
@@ -107,15 +99,7 @@ namespace UnityEngine
 			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 			return flags;
 		}
-
-		public bool SimpleMove(Vector3 speed)
-		{
-			Move((speed + Physics.gravity) * Time.deltaTime);
-			return isGrounded;
-		}
 	}
-
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	public class Rigidbody : Component
 	{
@@ -124,23 +108,13 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float drag;
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
+		// a force for one fixed step
+		public void AddForce(Vector3 force)
 		{
-			if (isKinematic) return;
-			if (mode == ForceMode.Force) velocity += force * (0.02f / mass);
-			else if (mode == ForceMode.Acceleration) velocity += force * 0.02f;
-			else if (mode == ForceMode.Impulse) velocity += force / mass;
-			else velocity += force;
+			if (!isKinematic) velocity += force * (0.02f / mass);
 		}
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
-		public void AddExplosionForce(float force, Vector3 position, float radius)
-		{
-			Vector3 d = transform.position - position;
-			if (d.magnitude < radius) AddForce(d.normalized * force * (1 - d.magnitude / radius), ForceMode.Impulse);
-		}
 
 		// one fixed step: gravity and drag, then out of the solid colliders it fell into
 		internal void Step(List<Collider> solids, Dictionary<Collider, Component> owners)
@@ -185,32 +159,14 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
 		{
 			RaycastHit hit;
 			return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
 		}
 
 		// the nearest sphere the ray enters within maxDistance; a ray that starts inside a sphere does not hit it
