@@ -93,6 +93,10 @@ public static class Program
 				if (gui.gameWorlds[i] && gui.gameWorlds[i].activeSelf) sb.AppendLine("  world " + i + " (" + gui.gameWorlds[i].name + ")");
 		if (gui != null && gui.deathHud != null && gui.deathHud.enabled) sb.AppendLine("  death screen");
 		if (gui != null && gui.weapMng != null) sb.AppendLine("  weapon " + gui.weapMng.curWeaponIndex + " (" + gui.weapMng.weapState + ")");
+		if (gui != null && gui.weapMng != null && gui.weapMng.weaponRoots[gui.weapMng.curWeaponIndex].childCount > 0)
+			foreach (Animation anim in gui.weapMng.weaponRoots[gui.weapMng.curWeaponIndex].GetChild(0).GetComponentsInChildren<Animation>())
+				foreach (AnimationState state in anim)
+					if (state.enabled) sb.AppendLine("  in hand: " + state.name);
 		foreach (EnemyControl enemy in FindAll<EnemyControl>())
 			if (enemy.gameObject.activeInHierarchy) sb.AppendLine("  monster " + enemy.name + " at " + enemy.transform.position + (enemy.allive ? "" : " dead"));
 		foreach (KeeperControl keeper in FindAll<KeeperControl>())

@@ -109,7 +109,7 @@ namespace UnityEngine
 	}
 
 	// a clip plays for its length divided by its speed
-	public class Animation : Behaviour
+	public class Animation : Behaviour, System.Collections.IEnumerable
 	{
 		public AnimationClip clip;
 		List<AnimationState> states = new List<AnimationState>();
@@ -152,6 +152,8 @@ namespace UnityEngine
 			AnimationState st = this[stateName];
 			return st != null && st.enabled;
 		}
+
+		public System.Collections.IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 
 		internal void Advance(float dt)
 		{
