@@ -160,12 +160,8 @@ public class CampTests
 	[Fact]
 	public void J30_SafeZonePutsTheWeaponAway()
 	{
-		Play.NewGame();
+		Play.NewGameWith(1, -3); // the knife of the stash, in hand
 		WeapManager weap = Play.Get<WeapManager>();
-		Play.Do("go -3 0.4 -18"); // the knife of the stash
-		Play.Do("key f");
-		Play.Do("key 1");
-		Host.RunSeconds(1);
 		Assert.Equal(1, weap.curWeaponIndex);
 		Play.Do("go 20 0.4 -30");
 		Host.RunSeconds(1);

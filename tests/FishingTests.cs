@@ -13,19 +13,6 @@ public class FishingTests
 	static SearchControl Detector { get { return Play.All<SearchControl>().First(s => s.gameObject.activeInHierarchy); } }
 	static bool GuiControl { get { return Play.Obj("GuiControl").activeSelf; } }
 
-	// a new game; the player takes these from the stash (x of each in the weapon row) and holds the first
-	static void NewGameWith(int key, params int[] stashX)
-	{
-		Play.NewGame();
-		foreach (int x in stashX)
-		{
-			Play.Do("go " + x + " 0.4 -18");
-			Play.Do("key f");
-		}
-		Play.Do("key " + key);
-		Host.RunSeconds(1.5f);
-	}
-
 	// casts at the pond until the rod nibbles (true) or a cast comes back empty (false)
 	static bool CastUntilNibble()
 	{
@@ -49,7 +36,7 @@ public class FishingTests
 	[Fact]
 	public void J40_CastAtWaterStrikeInTimeAndLandAFish()
 	{
-		NewGameWith(5, -19);
+		Play.NewGameWith(5, -19);
 		Play.Do("go -35 0.4 10");
 		Play.Do("touch BtnFire");
 		Assert.True(GuiControl);
@@ -69,7 +56,7 @@ public class FishingTests
 	[Fact]
 	public void J41_BlastMineInThePondBringsUpFish()
 	{
-		NewGameWith(0, -23);
+		Play.NewGameWith(0, -23);
 		Play.Do("go -35 0.4 28");
 		Play.Do("click BtnInv");
 		Play.Do("click 5");
@@ -89,7 +76,7 @@ public class FishingTests
 	[Fact]
 	public void J42_DetectorFindsTheGoldAndTheSpadeDigsItOut()
 	{
-		NewGameWith(6, -15, -27);
+		Play.NewGameWith(6, -15, -27);
 		Play.Do("key 4");
 		Host.RunSeconds(1.5f);
 		Play.Do("key 6");
@@ -126,7 +113,7 @@ public class FishingTests
 	[InlineData(false)]
 	public void StrikeOutOfTheNibbleLandsNothing(bool early)
 	{
-		NewGameWith(5, -19);
+		Play.NewGameWith(5, -19);
 		Play.Get<FishPlaceControl>().shance = new bool[] { true };
 		Play.Do(Pond);
 		Play.Do("touch BtnFire");
@@ -147,7 +134,7 @@ public class FishingTests
 	[InlineData(true)]
 	public void NibbleByThePlaceChances(bool bite)
 	{
-		NewGameWith(5, -19);
+		Play.NewGameWith(5, -19);
 		Play.Get<FishPlaceControl>().shance = new bool[] { bite, bite };
 		Play.Do(Pond);
 		Assert.Equal(bite, CastUntilNibble());
@@ -158,7 +145,7 @@ public class FishingTests
 	[Fact]
 	public void PlaceRestsAfterABlast()
 	{
-		NewGameWith(0);
+		Play.NewGameWith(0);
 		FishPlaceControl place = Play.Get<FishPlaceControl>();
 		Vector3 bottom = place.transform.position + new Vector3(0, -0.35f, 0);
 		Play.Do("go -35 0.4 20");
@@ -188,7 +175,7 @@ public class FishingTests
 	[InlineData(3f, false)]
 	public void DetectorBeepsByDistance(float back, bool beeps)
 	{
-		NewGameWith(6, -27);
+		Play.NewGameWith(6, -27);
 		Vector3 g = Gold.transform.position;
 		Play.Do(string.Format(CultureInfo.InvariantCulture, "go {0} 0.4 {1}", g.x, g.z - back));
 		bool beeped = false;
@@ -206,7 +193,7 @@ public class FishingTests
 	[InlineData(false, 6, false)]
 	public void SpadeBlowsToDigOut(bool detected, int blows, bool dugOut)
 	{
-		NewGameWith(detected ? 6 : 4, -15, -27);
+		Play.NewGameWith(detected ? 6 : 4, -15, -27);
 		Vector3 g = Gold.transform.position;
 		Play.Do(string.Format(CultureInfo.InvariantCulture, "go {0} 0.4 {1}", g.x, g.z - 1.2f));
 		Host.RunSeconds(0.5f);

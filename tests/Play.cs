@@ -29,6 +29,19 @@ public static class Play
 		Host.RunSeconds(1);
 	}
 
+	// a new game; the player takes these from the stash (x of each in the weapon row) and draws weapon `key`
+	public static void NewGameWith(int key, params int[] stashX)
+	{
+		NewGame();
+		foreach (int x in stashX)
+		{
+			Do("go " + x + " 0.4 -18");
+			Do("key f");
+		}
+		Do("key " + key);
+		Host.RunSeconds(1.5f);
+	}
+
 	// quit to the menu is done by the game (ExitMenu); this starts again from the menu and resumes
 	public static void Resume()
 	{

@@ -192,12 +192,8 @@ public class WorldTests
 	[Fact]
 	public void LadderPutsTheWeaponAway()
 	{
-		Play.NewGame();
+		Play.NewGameWith(1, -3); // the knife of the stash, in hand
 		WeapManager weap = Play.Get<WeapManager>();
-		Play.Do("go -3 0.4 -18"); // the knife of the stash
-		Play.Do("key f");
-		Play.Do("key 1");
-		Host.RunSeconds(1);
 		Assert.Equal(1, weap.curWeaponIndex);
 		Play.Do("go 12 1 -12");
 		Host.RunSeconds(1);
