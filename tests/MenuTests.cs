@@ -25,19 +25,6 @@ public class MenuTests
 		Host.RunSeconds(5);
 	}
 
-	// New game from the menu, through the story, until the HUD is up (as Play.NewGame, on the saves there are)
-	static void ThroughStory()
-	{
-		Click("Newly");
-		Host.RunSeconds(9);
-		while (Host.FindActive("Next") != null)
-		{
-			Play.Do("click Next");
-			Host.RunSeconds(9);
-		}
-		Host.RunSeconds(1);
-	}
-
 	// the page of the story shown: its number text, "1 / 4" to "4 / 4"
 	static string StoryPage()
 	{

@@ -19,6 +19,12 @@ public static class Play
 	public static void NewGame(int seed = 1)
 	{
 		Start(seed);
+		ThroughStory();
+	}
+
+	// from the menu: New game, the story page by page, until the HUD is up (on the saves there are)
+	public static void ThroughStory()
+	{
 		Do("click Newly");
 		Host.RunSeconds(9);
 		while (Host.FindActive("Next") != null)

@@ -15,10 +15,7 @@ public class WorldTests
 		Host.SetSceneBuilder(Scene.Build);
 		Host.LoadScene();
 		Host.RunSeconds(5);
-		Play.Do("click Newly");
-		Host.RunSeconds(9);
-		while (Host.FindActive("Next") != null) { Play.Do("click Next"); Host.RunSeconds(9); }
-		Host.RunSeconds(1);
+		Play.ThroughStory();
 	}
 
 	static int Spawned(int world, string root)
@@ -268,10 +265,7 @@ public class WorldTests
 		Play.Start();
 		AssertRect(new Rect(48, 210 * 600f / 720, 64, 60 * 600f / 720), Play.Obj("MoveRun").GetComponent<GUITexture>().pixelInset);
 		AssertRect(new Rect(928, 110 * 600f / 720, 100 * 600f / 720, 100 * 600f / 720), Play.Obj("BtnFire").GetComponent<GUITexture>().pixelInset);
-		Play.Do("click Newly");
-		Host.RunSeconds(9);
-		while (Host.FindActive("Next") != null) { Play.Do("click Next"); Host.RunSeconds(9); }
-		Host.RunSeconds(1);
+		Play.ThroughStory();
 		AssertRect(new Rect(60, 210, 80, 60), Play.Obj("MoveRun").GetComponent<GUITexture>().pixelInset);
 		AssertRect(new Rect(1160, 110, 100, 100), Host.FindActive("BtnFire").GetComponent<GUITexture>().pixelInset); // square kept
 		AssertRect(new Rect(0, 0, 420, 300), Play.Obj("ZoneLeft").GetComponent<GUITexture>().pixelInset);
