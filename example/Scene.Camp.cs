@@ -54,9 +54,9 @@ public static partial class Scene
 		fireLight.SetActive(false);
 		bonfire.fireDetails = new GameObject[] { fireLight };
 
-		// raw loot lying by the bonfire, out of its zone: two fish and a piece of pork
-		LootAt(lootFish, camp, BonfireAt.x + 4, BonfireAt.y);
-		LootAt(lootFish, camp, BonfireAt.x + 4, BonfireAt.y - 3);
+		// raw loot lying by the bonfire, out of its zone and clear of the notes' points: two fish and a piece of pork
+		LootAt(lootFish, camp, BonfireAt.x, BonfireAt.y + 4);
+		LootAt(lootFish, camp, BonfireAt.x, BonfireAt.y + 7);
 		LootAt(lootPork, camp, BonfireAt.x - 4, BonfireAt.y);
 
 		// the door: DoorControl turns its own transform, closed at 90 degrees

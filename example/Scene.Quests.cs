@@ -354,7 +354,7 @@ public static partial class Scene
 		QuestBase(quest, "Find the lost expedition.", "Найди пропавшую экспедицию.");
 		quest.questMsg = msg;
 		quest.priseItem = QuestItem("Feed Expedition Canned", t, Vector3.zero, ItemType.Food, PicupType.Quest, null, false);
-		quest.questObject = QuestItem("Loot Journal", t, OnGround(Vector3.zero, -50, -50, 0.3f), ItemType.Loot, PicupType.Quest, msg, true).gameObject;
+		quest.questObject = QuestItem("Loot Journal", t, OnGround(Vector3.zero, -70, -40, 0.3f), ItemType.Loot, PicupType.Quest, msg, true).gameObject;
 		quest.questObject.SetActive(false);
 	}
 

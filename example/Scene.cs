@@ -206,7 +206,7 @@ public static partial class Scene
 		GameObject kamera = Obj("Kamera", head);
 		kamera.tag = "MainCamera";
 		plrCamera = kamera.AddComponent<Camera>();
-		plrCamera.farClipPlane = 300;
+		plrCamera.farClipPlane = 150;
 		Transform camTarget = Obj("CamTarget", kamera.transform, new Vector3(0, 0, 1)).transform;
 
 		// weapons: WeaponsRoot swings on a change, MasterAnim holds a root per rig slot "0".."6"
@@ -259,6 +259,8 @@ public static partial class Scene
 		plrCtrl.distText = distText;
 		plrCtrl.baseArrow = baseArrow.transform;
 		plrCtrl.shablonRes = new Vector2(1280, 720);
+		plrCtrl.rotateHor = 0.5f;
+		plrCtrl.rotateVer = 0.35f;
 		plrCtrl.swamper = swamper;
 		plrCtrl.swamperCtrl = swamperCtrl;
 		plrCtrl.steepSound = steepSound;
@@ -988,8 +990,8 @@ public static partial class Scene
 			menuMng.renderBoxes[i] = Box("RenderBox", s, i, 480);
 			menuMng.renderBoxes[i].rendDist = distances[i];
 		}
-		// the camera's far clip plane is 300 at start
-		menuMng.renderMarker = Gui("RenderMarker", s, menuMng.renderBoxes[1].thisGui.pixelInset);
+		// the camera's far clip plane is box 0's at start: a new game saves an unchosen row as box 0
+		menuMng.renderMarker = Gui("RenderMarker", s, menuMng.renderBoxes[0].thisGui.pixelInset);
 
 		menuMng.titles[3] = Text("SwypeTitle", s, 100, 410, "");
 		Vector2[] sensitivities = { new Vector2(0.5f, 0.35f), new Vector2(0.75f, 0.5f), new Vector2(1f, 0.7f) };
@@ -999,8 +1001,8 @@ public static partial class Scene
 			menuMng.swypeBoxes[i] = Box("SwypeBox", s, i, 380);
 			menuMng.swypeBoxes[i].swypeSens = sensitivities[i];
 		}
-		// PlayerControl's own rotate speeds are the middle box
-		menuMng.swypeMarker = Gui("SwypeMarker", s, menuMng.swypeBoxes[1].thisGui.pixelInset);
+		// so are the player's rotate speeds
+		menuMng.swypeMarker = Gui("SwypeMarker", s, menuMng.swypeBoxes[0].thisGui.pixelInset);
 
 		string[] languages = { "En", "Ru" };
 		menuMng.langBoxes = new MenuButton[languages.Length];

@@ -60,7 +60,7 @@ public class CampTests
 	public void J27_BonfireCooksRawLoot()
 	{
 		Play.NewGame();
-		Play.Do("go 4 0.4 -15");
+		Play.Do("go 0 0.4 -11");
 		Play.Do("key f");
 		Play.Do("go -4 0.4 -15");
 		Play.Do("key f");

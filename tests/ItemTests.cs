@@ -111,6 +111,19 @@ public class ItemTests
 		Play.NoErrors();
 	}
 
+	// the note spawned in world 0 (seed 2: Note Fisher at (5, -15)) is read alone: no other prompt lies there
+	[Fact]
+	public void J18_SpawnedNoteReadsItsOwnText()
+	{
+		Play.NewGame(2);
+		PicupControl note = Play.Get<GuiManager>().hidingSpawners[0].noteCtrls.Single(n => n.gameObject.activeSelf);
+		Vector3 at = note.transform.position;
+		Play.Do("go " + at.x + " 0.4 " + at.z);
+		Play.Do("click OpenRead");
+		Assert.Equal(note.itemInfoEn, Play.Text("NoteInfo"));
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void J19_InventoryInfoClearAbortFastMenuAndPause()
 	{

@@ -69,6 +69,26 @@ public class MenuTests
 		Play.NoErrors();
 	}
 
+	// florums and alienfacts picked up in the game count in their own rows
+	[Fact]
+	public void J3_StatisticCountsFlorumsAndAlienfactsInTheirRows()
+	{
+		Play.NewGame();
+		PicupControl[] spawned = Gui.gameWorlds[0].transform.Find("Items").GetComponentsInChildren<PicupControl>();
+		foreach (PicupControl found in spawned.Where(p => p.tag == "Florum").Take(2).Append(spawned.First(p => p.tag == "Allienfact")))
+		{
+			Vector3 at = found.transform.position;
+			Play.Do("go " + at.x + " " + (at.y + 0.4f) + " " + at.z);
+			Play.Do("key f");
+		}
+		Click("BtnInv");
+		Click("ExitMenu");
+		Host.RunSeconds(5);
+		Click("Statistic");
+		Assert.Equal(new[] { "Find florums", "2", "Find alienfacts", "1" }, new[] { Play.Text("StatTitle 2"), Play.Text("Achievement 2"), Play.Text("StatTitle 3"), Play.Text("Achievement 3") });
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void J4_HelpPagesThroughNoFurtherThanFirstAndLast()
 	{
@@ -87,6 +107,23 @@ public class MenuTests
 		Assert.Null(Play.Text("Help En 1"));
 		Click("HelpBack");
 		Assert.NotNull(Play.Text("Help En 1"));
+		Play.NoErrors();
+	}
+
+	// help opened again after the language changed shows its first page only, in the new language
+	[Fact]
+	public void J4_HelpOpenedAfterTheLanguageChangedShowsOnlyItsFirstPage()
+	{
+		Play.Start();
+		Click("Helping");
+		Click("HelpNext");
+		Click("Return");
+		Click("Settings");
+		Click("LangBox 1");
+		Click("Return");
+		Click("Helping");
+		Assert.NotNull(Play.Text("Help Ru 0"));
+		Assert.Null(Play.Text("Help En 1"));
 		Play.NoErrors();
 	}
 
@@ -117,6 +154,31 @@ public class MenuTests
 		Assert.False(Menu.gameObject.activeSelf);
 		Assert.Equal("Зона забрала старую деревню двадцать лет назад.", Play.Text("Site 0"));
 		Play.NoErrors();
+	}
+
+	// a second new game on settings nobody chose: the same swipe turns the view as far, the far clip and the markers stay
+	[Fact]
+	public void J6_NewGameAgainKeepsTheSettingsNobodyChose()
+	{
+		Play.NewGame();
+		float turn = Swiped();
+		Click("BtnInv");
+		Click("ExitMenu");
+		Host.RunSeconds(5);
+		Play.ThroughStory();
+		Assert.Equal(turn, Swiped(), 1);
+		Assert.Equal(Menu.renderBoxes[0].rendDist, Menu.plrCamera.farClipPlane);
+		Assert.Equal(Menu.renderBoxes[0].thisGui.pixelInset, Menu.renderMarker.pixelInset);
+		Assert.Equal(Menu.swypeBoxes[0].thisGui.pixelInset, Menu.swypeMarker.pixelInset);
+		Play.NoErrors();
+	}
+
+	// how far a 100 px swipe turns the view
+	static float Swiped()
+	{
+		float before = Menu.plrCtrl.rotation.y;
+		Play.Do("swipe 100 0");
+		return Menu.plrCtrl.rotation.y - before;
 	}
 
 	[Fact]

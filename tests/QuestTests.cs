@@ -167,6 +167,19 @@ public class QuestTests
 		Play.NoErrors();
 	}
 
+	// the expedition's journal lies out of the swamp teleport's reach: the player picks it up and stays at the base
+	[Fact]
+	public void J24_JournalIsPickedUpWithoutTeleporting()
+	{
+		ResumeAt(9);
+		TakeQuest();
+		PickUp("Loot Journal");
+		Host.RunSeconds(3);
+		Assert.Equal("QuestFinal", Mng.questStatus);
+		Assert.True(Gui.gameWorlds[0].activeSelf);
+		Play.NoErrors();
+	}
+
 	// what ends each quest, done as the player (or, for a fish and a kill, as the game's fishing place and weapon) does it
 	static readonly Action[] Ends =
 	{

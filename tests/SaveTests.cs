@@ -1,6 +1,6 @@
 // J43: ExitMenu saves and goes back to the menu; Resume gives back what was saved. In world 0 the stash
 // (Scene.Items.cs) has food at z -6, medicine and ammo at z -10, loot at z -14, weapons at z -18 and the
-// raincoat at (-3, -22); raw fish lies at (4, -15); the store is at (-8, 8), its free knife at (-10, 10),
+// raincoat at (-3, -22); raw fish lies at (0, -11); the store is at (-8, 8), its free knife at (-10, 10),
 // the trader at (8, 8); the teleport to the swamp at (-40, -40), back to the base at (140, -40).
 using System;
 using System.Linq;
@@ -42,7 +42,7 @@ public class SaveTests
 		Play.Do("click OpenQuester");
 		for (int i = 0; i < 3; i++) Play.Do("click QuesterNext");
 		Play.Do("click CloseQuester");
-		foreach (var (x, z) in new[] { (-3, -6), (-3, -10), (-23, -10), (-3, -14), (4, -15), (-7, -18), (-3, -22), (-10, 10) }) TakeAt(x, z);
+		foreach (var (x, z) in new[] { (-3, -6), (-3, -10), (-23, -10), (-3, -14), (0, -11), (-7, -18), (-3, -22), (-10, 10) }) TakeAt(x, z);
 		TakeAt(-8, 8);
 		Play.Do("click 1");
 		Play.Do("click ItemSet");
@@ -130,7 +130,7 @@ public class SaveTests
 	{
 		Play.ResumeWith("SlotLimit", 3, "Feed Slot 0", "Feed Water", "Feed Slot 0Sum", 2,
 			"Loot Slot 0", "Loot Fish", "Loot Slot 0Sum", 2, "Loot Slot 0Cost", 40, "Loot Slot 0Weight", 2.5f);
-		TakeAt(4, -15);
+		TakeAt(0, -11);
 		Play.Do("click BtnInv");
 		Play.Do("click GoToBack");
 		Play.Do("click Feed Slot 0");

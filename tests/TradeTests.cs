@@ -62,6 +62,37 @@ public class TradeTests
 		Play.NoErrors();
 	}
 
+	// a loot slot sells for its cost, which is already the sum of its pieces
+	[Fact]
+	public void J21_LootSalePaysTheSlotsCost()
+	{
+		Play.ResumeWith("SlotLimit", 3);
+		foreach (int x in new[] { -3, -11, -19 }) TakeAt(x, -14);
+		TakeAt(8, 8);
+		Play.Do("click Loot Slot 0");
+		Assert.Equal("120", Play.Text("BackPackCost"));
+		Play.Do("click LootSale");
+		Assert.Equal("Added to your money 120 EC", Play.Text("BackPackInfo"));
+		Assert.Equal(1120, Gui.rigMng.plrMoneySum);
+		Play.NoErrors();
+	}
+
+	// the states panel is the med scanner's: after the bio scanner alone, closing the inventory leaves it off
+	[Fact]
+	public void J21_BioScanerAloneGivesNoStatesPanel()
+	{
+		Play.ResumeWith();
+		TakeAt(8, 8);
+		Buy("Scaner Bio");
+		Play.Do("click CloseTrader");
+		Play.Do("go 0 0.4 0");
+		Play.Do("click BtnInv");
+		Play.Do("click CloseInv");
+		Assert.True(Gui.scanerBio.enabled);
+		Assert.False(Gui.statesPanel.activeSelf);
+		Play.NoErrors();
+	}
+
 	// what TradeBuy refuses: a backpack no bigger than the one owned, a scanner owned, a ware too dear
 	[Theory]
 	[InlineData("Backpack", "You already have this backpack...")]

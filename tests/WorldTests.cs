@@ -104,6 +104,18 @@ public class WorldTests
 		Play.NoErrors();
 	}
 
+	// the world a teleport switches off gets no more Update that frame: its monsters, searching every frame, start nothing
+	[Fact]
+	public void J12_TheWorldLeftGetsNoMoreUpdateThatFrame()
+	{
+		Play.NewGame();
+		foreach (EnemyControl monster in Play.All<EnemyControl>()) monster.searchTime = 0;
+		Play.Do("go -30 0.4 -30");
+		Host.RunSeconds(2.5f);
+		Assert.True(Gui.gameWorlds[1].activeSelf);
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void J13_WayHomeShowsTheDistanceAndAnArrowWhenFar()
 	{
@@ -139,7 +151,7 @@ public class WorldTests
 		Host.RunSeconds(1);
 		Assert.Equal(0.4f, Plr.transform.position.y, 2);
 		Play.Do("swipe 120 0");
-		Assert.Equal(60f, Plr.rotation.y, 1); // 120 px at rotateVer 0.5
+		Assert.Equal(42f, Plr.rotation.y, 1); // 120 px at rotateVer 0.35
 		Play.Do("touch BtnWalk");
 		Host.RunSeconds(2);
 		Assert.True(Plr.transform.position.x > 2);

@@ -40,19 +40,26 @@ namespace UnityEngine
 			while (fixedTime >= 0.02f - 1e-6f && Time.timeScale > 0)
 			{
 				fixedTime -= 0.02f;
-				foreach (MonoBehaviour b in Live()) if (b.started) Call(b, "FixedUpdate");
+				Step("FixedUpdate");
 				Physics.Step();
 			}
 			StartPending();
 			if (clicked != null) Notify(clicked, "OnMouseDown", null);
 			clicked = null;
-			foreach (MonoBehaviour b in Live()) if (b.started) Call(b, "Update");
+			Step("Update");
 			RunCoroutines();
-			foreach (MonoBehaviour b in Live()) if (b.started) Call(b, "LateUpdate");
+			Step("LateUpdate");
 			foreach (Animation a in animations.ToArray()) if (a) a.Advance(Time.deltaTime);
 			DestroyDue();
 			Input.EndFrame();
 			if (loadPending) Host.LoadScene();
+		}
+
+		// a behaviour switched off earlier in the step is skipped when its turn comes
+		static void Step(string message)
+		{
+			foreach (MonoBehaviour b in Live())
+				if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
 		}
 
 		static List<MonoBehaviour> Live()

@@ -578,7 +578,7 @@ public class GuiManager : MonoBehaviour
 
 		weapMng.inSafeZone = false;
 
-		if(PlayerPrefs.GetInt("BioScaner") == 1)
+		if(PlayerPrefs.GetInt("MedScaner") == 1)
 		{
 			statesPanel.SetActive(true);
 		}

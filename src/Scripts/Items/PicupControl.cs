@@ -169,14 +169,14 @@ public class PicupControl : MonoBehaviour
       // Если подбирается алиенфакт - повышаем число соотвествующего достижения
       if (tag == "Allienfact")
       {
-        newValue = PlayerPrefs.GetInt("Achievement 2") + 1; // Число достижения +1
-        PlayerPrefs.SetInt("Achievement 2", newValue); // Сохраняем новое число достижения
+        newValue = PlayerPrefs.GetInt("Achievement 3") + 1; // Число достижения +1
+        PlayerPrefs.SetInt("Achievement 3", newValue); // Сохраняем новое число достижения
       }
       // Если подбирается флорум - повышаем число соотвествующего достижения
       if (tag == "Florum")
       {
-        newValue = PlayerPrefs.GetInt("Achievement 3") + 1; // Число достижения +1
-        PlayerPrefs.SetInt("Achievement 3", newValue); // Сохраняем новое число достижения
+        newValue = PlayerPrefs.GetInt("Achievement 2") + 1; // Число достижения +1
+        PlayerPrefs.SetInt("Achievement 2", newValue); // Сохраняем новое число достижения
       }
 
       // Перебираем слоты рюкзака... (^)

@@ -444,7 +444,7 @@ public class GuiButton : MonoBehaviour
 		// sell items #
 		if (name == "LootSale"&&guiMng.selectorRigging.enabled)
 		{
-			int summary = curSlotCtrl.itemSum*curSlotCtrl.itemCost;
+			int summary = curSlotCtrl.itemCost;
 			guiMng.rigMng.RecalculatePlayerMoney (summary);
 			curSlotCtrl.RecalculateItemSum (-curSlotCtrl.itemSum);
 			guiMng.selectorRigging.enabled = false;

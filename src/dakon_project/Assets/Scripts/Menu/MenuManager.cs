@@ -230,7 +230,10 @@ public class MenuManager : MonoBehaviour {
         helping.SetActive(true);
         helpIndex = 0;
 
-        foreach (GUIText sites in curHelpSites) {
+        foreach (GUIText sites in helpSitesEn) {
+            sites.enabled = false;
+        }
+        foreach (GUIText sites in helpSitesRu) {
             sites.enabled = false;
         }
         curHelpSites[helpIndex].enabled = true;
