@@ -14,13 +14,6 @@ public class CombatTests
 		return (float)typeof(EnemyControl).GetField("curCondition", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(e);
 	}
 
-	// picks up what lies at x, z of the stash (weapons at z -18, ammo at z -10)
-	static void PickUp(float x, float z)
-	{
-		Play.Do("go " + x + " 0.4 " + z);
-		Play.Do("key f");
-	}
-
 	// stands dist metres south of the point, looking north at it
 	static void SouthOf(Vector3 p, float dist)
 	{
@@ -37,9 +30,9 @@ public class CombatTests
 	public void J31_WeaponsSwitchFireLeaveHolesAndReload()
 	{
 		Play.NewGame();
-		PickUp(-3, -18);
-		PickUp(-7, -18);
-		PickUp(-23, -10);
+		Play.TakeAt(-3, -18);
+		Play.TakeAt(-7, -18);
+		Play.TakeAt(-23, -10);
 		Play.Do("key 2");
 		Host.RunSeconds(1.5f);
 		Assert.Equal("8 / 16", Play.Text("TextWeap"));
@@ -71,7 +64,7 @@ public class CombatTests
 	public void HeldFireRepeatsOnlyForAutomatic(float x, string key, int cage, int minShots)
 	{
 		Play.NewGame();
-		PickUp(x, -18);
+		Play.TakeAt(x, -18);
 		Play.Do("key " + key);
 		Host.RunSeconds(1.5f);
 		Play.Do("mouse down");
@@ -88,7 +81,7 @@ public class CombatTests
 	public void EmptyCageAndReloadWithoutAmmoLeaveTheWeaponReady()
 	{
 		Play.NewGame();
-		PickUp(-7, -18);
+		Play.TakeAt(-7, -18);
 		Play.Do("key 2");
 		Host.RunSeconds(1.5f);
 		for (int i = 0; i < 9; i++) Fire(0.3f);
@@ -97,7 +90,7 @@ public class CombatTests
 		Host.RunSeconds(1.5f);
 		Assert.Equal("0 / 0", Play.Text("TextWeap"));
 		Assert.Equal("Ready", Play.Get<WeapManager>().weapState);
-		PickUp(-23, -10);
+		Play.TakeAt(-23, -10);
 		Play.Do("touch BtnReload");
 		Host.RunSeconds(1.5f);
 		Assert.Equal("8 / 8", Play.Text("TextWeap"));
@@ -113,7 +106,7 @@ public class CombatTests
 	public void GunDamageFallsWithDistance(float dist, float band)
 	{
 		Play.NewGame();
-		PickUp(-11, -18);
+		Play.TakeAt(-11, -18);
 		Play.Do("key 3");
 		Host.RunSeconds(1.5f);
 		EnemyControl m = Mutant;
@@ -127,8 +120,8 @@ public class CombatTests
 	public void J32_AMonsterComesAttacksDiesAndTheKnifeTakesItsLoot()
 	{
 		Play.NewGame();
-		PickUp(-3, -18);
-		PickUp(-11, -18);
+		Play.TakeAt(-3, -18);
+		Play.TakeAt(-11, -18);
 		Play.Do("key 3");
 		Host.RunSeconds(1.5f);
 		EnemyControl m = Mutant;
@@ -242,7 +235,7 @@ public class CombatTests
 	public void J34_AMonsterSetsOffTheBlastMine()
 	{
 		Play.NewGame();
-		PickUp(-23, -18);
+		Play.TakeAt(-23, -18);
 		Play.Do("key 5");
 		Host.RunSeconds(1.5f);
 		EnemyControl m = Mutant;

@@ -28,14 +28,7 @@ public class HazardTests
 	[Fact]
 	public void J36_SavedStatesShowIconsAndHurt()
 	{
-		Play.Start();
-		PlayerPrefs.SetInt("PlrMoneySum", 100);
-		PlayerPrefs.SetFloat("Condition", 30);
-		PlayerPrefs.SetFloat("Drying", 95);
-		PlayerPrefs.SetFloat("Hunger", 65);
-		PlayerPrefs.SetFloat("Bleeding", 20);
-		Play.Do("click Resume");
-		Host.RunSeconds(10);
+		Play.ResumeWith("PlrMoneySum", 100, "Condition", 30f, "Drying", 95f, "Hunger", 65f, "Bleeding", 20f);
 		PlayerParam plr = Plr;
 		Assert.Equal(new[] { "Drying", "Hunger", "Bleeding" }, Icons(plr));
 		Assert.InRange(plr.curCondition, 27, 29.5f);
@@ -147,16 +140,8 @@ public class HazardTests
 	[Fact]
 	public void J37_DeathAfterResumeInTheSwampRespawnsAtTheBase()
 	{
-		Play.Start();
-		PlayerPrefs.SetInt("PlrMoneySum", 0);
-		PlayerPrefs.SetInt("CurWorldIndex", 1);
-		PlayerPrefs.SetFloat("Pos X", 120);
-		PlayerPrefs.SetFloat("Pos Y", 0.4f);
-		PlayerPrefs.SetFloat("Pos Z", -20);
-		PlayerPrefs.SetFloat("Condition", 2);
-		PlayerPrefs.SetFloat("Bleeding", 50);
-		Play.Do("click Resume");
-		Host.RunSeconds(15);
+		Play.ResumeWith("PlrMoneySum", 0, "CurWorldIndex", 1, "Pos X", 120f, "Pos Y", 0.4f, "Pos Z", -20f, "Condition", 2f, "Bleeding", 50f);
+		Host.RunSeconds(5);
 		PlayerParam plr = Plr;
 		Assert.True(plr.allive);
 		Assert.Equal(new Vector3(0, 0.4f, 0), plr.transform.position);

@@ -39,13 +39,16 @@ public static class Play
 	public static void NewGameWith(int key, params int[] stashX)
 	{
 		NewGame();
-		foreach (int x in stashX)
-		{
-			Do("go " + x + " 0.4 -18");
-			Do("key f");
-		}
+		foreach (int x in stashX) TakeAt(x, -18);
 		Do("key " + key);
 		Host.RunSeconds(1.5f);
+	}
+
+	// walks to the point and presses F
+	public static void TakeAt(float x, float z)
+	{
+		Do("go " + x + " 0.4 " + z);
+		Do("key f");
 	}
 
 	// quit to the menu is done by the game (ExitMenu); this starts again from the menu and resumes

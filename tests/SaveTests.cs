@@ -13,12 +13,6 @@ public class SaveTests
 	static PlayerParam Plr { get { return Play.Get<PlayerParam>(); } }
 	static SlotControl Slot(string name) { return Play.All<SlotControl>().First(s => s.name == name); }
 
-	static void TakeAt(float x, float z)
-	{
-		Play.Do("go " + x + " 0.4 " + z);
-		Play.Do("key f");
-	}
-
 	static void SaveAndResume()
 	{
 		Play.Do("click BtnInv");
@@ -42,12 +36,12 @@ public class SaveTests
 		Play.Do("click OpenQuester");
 		for (int i = 0; i < 3; i++) Play.Do("click QuesterNext");
 		Play.Do("click CloseQuester");
-		foreach (var (x, z) in new[] { (-3, -6), (-3, -10), (-23, -10), (-3, -14), (0, -11), (-7, -18), (-3, -22), (-10, 10) }) TakeAt(x, z);
-		TakeAt(-8, 8);
+		foreach (var (x, z) in new[] { (-3, -6), (-3, -10), (-23, -10), (-3, -14), (0, -11), (-7, -18), (-3, -22), (-10, 10) }) Play.TakeAt(x, z);
+		Play.TakeAt(-8, 8);
 		Play.Do("click 1");
 		Play.Do("click ItemSet");
 		Play.Do("click CloseStore");
-		TakeAt(8, 8);
+		Play.TakeAt(8, 8);
 		Play.Do("click Trade Backpack");
 		Play.Do("click TradeBuy");
 		Play.Do("click CloseTrader");
@@ -79,7 +73,7 @@ public class SaveTests
 		// the warehouse keeps its knife: not in the hands, shown when the store opens
 		Play.Do("go 140 0.4 -40");
 		Host.RunSeconds(4);
-		TakeAt(-8, 8);
+		Play.TakeAt(-8, 8);
 		Host.RunSeconds(0.1f);
 		Assert.Equal(0, Gui.weaponRoots[1].childCount);
 		Assert.Contains("  slot Store Knife 0: Knife", Saved());
@@ -113,7 +107,7 @@ public class SaveTests
 	public void SavedStoreSlotKeepsItsWeapon()
 	{
 		Play.ResumeWith("Store Pistol 0", "Pistol", "PistolCageRest", 5);
-		TakeAt(-8, 8);
+		Play.TakeAt(-8, 8);
 		Host.RunSeconds(0.1f);
 		Assert.Equal(0, Gui.weaponRoots[2].childCount);
 		Assert.Equal("Pistol", Slot("Store Pistol 0").curItemName);
@@ -130,7 +124,7 @@ public class SaveTests
 	{
 		Play.ResumeWith("SlotLimit", 3, "Feed Slot 0", "Feed Water", "Feed Slot 0Sum", 2,
 			"Loot Slot 0", "Loot Fish", "Loot Slot 0Sum", 2, "Loot Slot 0Cost", 40, "Loot Slot 0Weight", 2.5f);
-		TakeAt(0, -11);
+		Play.TakeAt(0, -11);
 		Play.Do("click BtnInv");
 		Play.Do("click GoToBack");
 		Play.Do("click Feed Slot 0");

@@ -15,17 +15,10 @@ public class TradeTests
 		Play.Do("click TradeBuy");
 	}
 
-	// walks to the point and presses F
-	static void TakeAt(float x, float z)
-	{
-		Play.Do("go " + x + " 0.4 " + z);
-		Play.Do("key f");
-	}
-
 	// puts the weapon of rig slot N into the store (walks there and opens it first)
 	static void Store(string rigSlot)
 	{
-		TakeAt(-8, 8);
+		Play.TakeAt(-8, 8);
 		Play.Do("click " + rigSlot);
 		Play.Do("click ItemSet");
 	}
@@ -34,15 +27,15 @@ public class TradeTests
 	public void J21_TraderSellsAfterTheChiefsTalkAndBuysLoot()
 	{
 		Play.NewGame();
-		TakeAt(8, 8);
+		Play.TakeAt(8, 8);
 		Assert.Equal("Talk to Mihalych!", Play.Text("PlrInformer"));
 		Assert.False(Gui.guiTrader.activeSelf);
 		Play.Do("go 0 0.4 14");
 		Play.Do("click OpenQuester");
 		for (int i = 0; i < 3; i++) Play.Do("click QuesterNext");
 		Play.Do("click CloseQuester");
-		TakeAt(-3, -14);
-		TakeAt(8, 8);
+		Play.TakeAt(-3, -14);
+		Play.TakeAt(8, 8);
 		Assert.True(Gui.guiTrader.activeSelf);
 		Buy("Feed Water");
 		Buy("Knife");
@@ -67,8 +60,8 @@ public class TradeTests
 	public void J21_LootSalePaysTheSlotsCost()
 	{
 		Play.ResumeWith("SlotLimit", 3);
-		foreach (int x in new[] { -3, -11, -19 }) TakeAt(x, -14);
-		TakeAt(8, 8);
+		foreach (int x in new[] { -3, -11, -19 }) Play.TakeAt(x, -14);
+		Play.TakeAt(8, 8);
 		Play.Do("click Loot Slot 0");
 		Assert.Equal("120", Play.Text("BackPackCost"));
 		Play.Do("click LootSale");
@@ -82,7 +75,7 @@ public class TradeTests
 	public void J21_BioScanerAloneGivesNoStatesPanel()
 	{
 		Play.ResumeWith();
-		TakeAt(8, 8);
+		Play.TakeAt(8, 8);
 		Buy("Scaner Bio");
 		Play.Do("click CloseTrader");
 		Play.Do("go 0 0.4 0");
@@ -133,7 +126,7 @@ public class TradeTests
 	public void J22_StoreKeepsAWeaponAndGivesItBack()
 	{
 		Play.NewGame();
-		TakeAt(-10, 10);
+		Play.TakeAt(-10, 10);
 		Store("1");
 		Assert.Equal("Placed at the warehouse: Knife", Play.Text("StoreInfo"));
 		Assert.Equal("Knife", PlayerPrefs.GetString("Store Knife 0"));
@@ -157,11 +150,11 @@ public class TradeTests
 	public void J22_NoFreeSlotOfItsKindSaysSo()
 	{
 		Play.NewGame();
-		TakeAt(-10, 10);
+		Play.TakeAt(-10, 10);
 		Store("1");
 		Play.Do("click CloseStore");
-		TakeAt(-3, -18);
-		TakeAt(-15, -18);
+		Play.TakeAt(-3, -18);
+		Play.TakeAt(-15, -18);
 		Store("1");
 		Play.Do("click 4");
 		Play.Do("click ItemSet");
