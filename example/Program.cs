@@ -22,7 +22,8 @@ public static class Program
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			if (line == "quit") break;
-			Console.WriteLine(Run(line));
+			try { Console.WriteLine(Run(line)); }
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine("> cannot read: " + line); }
 		}
 		Host.SavePrefs(PrefsFile);
 	}

@@ -37,6 +37,8 @@ public class CampTests
 		Assert.Equal(4, clock.hours);
 		Assert.True(Quaternion.Angle(clock.sun.localRotation, Quaternion.Euler(SunAngle(clock), 0, 0)) < 2);
 		Assert.False(Plr.sleepOrder);
+		Play.Do("key f");
+		Assert.False(Play.Get<GuiManager>().sleepHud.enabled);
 		Play.NoErrors();
 	}
 

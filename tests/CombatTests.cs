@@ -46,7 +46,10 @@ public class CombatTests
 		Assert.True(tank.GetComponent<Rigidbody>().velocity.z > 0);
 
 		Play.Do("touch BtnReload");
-		Host.RunSeconds(1.5f);
+		Play.Do("click BtnRig");
+		Play.Do("click FastKnife"); // asked while reloading: the reload goes on and no shot comes between
+		Host.RunSeconds(0.5f);
+		Fire(1.0f);
 		Assert.Equal("8 / 15", Play.Text("TextWeap"));
 
 		Play.Do("click BtnRig");
@@ -261,7 +264,8 @@ public class CombatTests
 		Play.NoErrors();
 	}
 
-	// a bullet flies straight for flatDist, then drops; its hit pushes the body; it is gone after maxFlyDist
+	// a bullet flies straight for flatDist, then drops; its hit pushes the body and ends it; one that hits
+	// nothing is gone after maxFlyDist
 	[Fact]
 	public void J35_ABulletFliesDropsAndPushesWhatItHits()
 	{
@@ -270,13 +274,15 @@ public class CombatTests
 		BulletControl template = Play.Get<BulletControl>();
 		Vector3 start = tank.transform.position + new Vector3(0, 0.2f, -40);
 		GameObject bullet = (GameObject)Object.Instantiate(template.gameObject, start, Quaternion.identity);
+		GameObject over = (GameObject)Object.Instantiate(template.gameObject, start + Vector3.up * 10, Quaternion.identity);
 		Host.RunSeconds(0.2f);
 		Assert.Equal(start.y, bullet.transform.position.y, 3);
 		Host.RunSeconds(0.6f);
 		Assert.True(tank.velocity.z > 0);
-		Assert.True(bullet.transform.position.y < start.y - 0.2f);
-		Host.RunSeconds(3);
 		Assert.False(bullet);
+		Assert.True(over.transform.position.y < start.y + 10 - 0.2f);
+		Host.RunSeconds(3);
+		Assert.False(over);
 		Play.NoErrors();
 	}
 }

@@ -50,6 +50,7 @@ public class FishingTests
 		Assert.Equal("Loot Fish", Loot(0));
 		float kg = float.Parse(Play.Text("PlrInformer").Split(' ')[3], CultureInfo.InvariantCulture);
 		Assert.Equal(kg, Play.Get<RigManager>().lootCtrls[0].itemWeight, 2);
+		Assert.True(Play.Get<GuiManager>().inputCtrl.enabled);
 		Play.NoErrors();
 	}
 

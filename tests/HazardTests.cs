@@ -231,6 +231,7 @@ public class HazardTests
 		Host.RunSeconds(0.5f);
 		Assert.Equal(alive, mozgolom.enemyCtrl.allive);
 		Assert.Equal(alive, plr.mental.gameObject.activeSelf);
+		Assert.Equal(alive ? 1 : 0, plr.stateOrder);
 		Play.NoErrors();
 	}
 }

@@ -122,7 +122,7 @@ public class QuestControl_7 : MonoBehaviour {
                                         "I don`t think our guys these traces.\n"+
                                         "So good work. As usual, take your award.\n\n"+
                                         "<color=#FFC880FF>Added to your money: " + priseSum.ToString() + " EC</color>\n\n" +
-                                        "<color=#FF8000FF>MIHALICH:</color>\n" +
+                                        "<color=green>PLAYER:</color>\n" +
                                         "Thank you, Mihalich! Now I need a rest...\n" +
                                         "When you have another task just call me.";
             }
@@ -146,7 +146,7 @@ public class QuestControl_7 : MonoBehaviour {
                                         "да поосторожнее быть на всякий случай. Ладно, об этом позже.\n" +
                                         "Ну что молодцом, как всегда, хвалю. Вот, держи свои кровные.\n\n" +
                                         "<color=#FFC880FF>К вашим деньгам добавлено: " + priseSum.ToString() + " EC</color>\n\n" +
-                                        "<color=#FF8000FF>МИХАЛЫЧ:</color>\n" +
+                                        "<color=green>ИГРОК:</color>\n" +
                                         "Благодарю Михалыч, спасибо тебе, как раз снаряга поизносилась.\n"+
                                         "Надо бы обновиться, да провианта и медикаментов закупить.\n"+
                                         "Вобщем теперь ты обо всем в курсе. Можно снаряжать поисковую\n" +

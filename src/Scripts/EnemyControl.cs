@@ -260,11 +260,12 @@ public class EnemyControl : MonoBehaviour
 		Collider[] hits = Physics.OverlapSphere(transform.position, agrDistance, enemyMask); // составить массив найденных объектов
 		if(hits.Length > 0) // если какие-то объекты есть
 		{
+			tempObj = null; // обнулить прошлый найденный объект
 			foreach(Collider hit in hits) // перебираем объекты
 			{
 				if(hit.tag == "Trigger") // если область триггер
 				{
-					break; // прервать цикл
+					continue; // пропустить
 				}
 				if(hit.tag == "Player") // если игрок
 				{
@@ -321,7 +322,6 @@ public class EnemyControl : MonoBehaviour
 		{
 			allive = false; // запретить взаимодействие
 			curCondition = 0; // обнулить состояние
-			mover.enabled = false; // выключить контроллер
 			lootCol.enabled = true; // включить лут
 			animator.Play(name + "Die"); // воспроизвести анимцию смерти
 			steepSound.enabled = false; // выключить клип ходьбы
@@ -332,6 +332,7 @@ public class EnemyControl : MonoBehaviour
 			{
 				mover.center = new Vector3(0, -1, 0.1f); // сместить центр
 			}
+			mover.enabled = false; // выключить контроллер
 			if(questMsg)
 			{
 				questMsg.QuestFinalized(); // завершить квест

@@ -203,11 +203,12 @@ public class KeeperControl : MonoBehaviour
 		Collider[] hits = Physics.OverlapSphere(transform.position, agrDistance, enemyMask); // составить массив найденных объектов
 		if(hits.Length > 0) // если какие-то объекты есть
 		{
+			tempObj = null; // обнулить прошлый найденный объект
 			foreach(Collider hit in hits) // перебираем объекты
 			{
 				if(hit.tag == "Trigger") // если область триггер
 				{
-					break; // прервать цикл
+					continue; // пропустить
 				}
 				if(hit.tag == "Body") // если бот
 				{

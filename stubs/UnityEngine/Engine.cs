@@ -213,7 +213,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void Finish(Coroutine c)
+		internal static void Finish(Coroutine c)
 		{
 			c.done = true;
 			c.owner.coroutines.Remove(c);

@@ -53,5 +53,9 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine, methodName);
 		}
 
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) Engine.Finish(c);
+		}
 	}
 }

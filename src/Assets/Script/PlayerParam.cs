@@ -352,7 +352,7 @@ public class PlayerParam : MonoBehaviour
 			if (!damageSound.isPlaying) {damageSound.clip = damageClips[3]; damageSound.Play();}
 			
 			weapon.localRotation = Quaternion.Lerp(weapon.localRotation, Quaternion.Euler(60, -60, 0), Time.deltaTime);
-			kamera.localRotation = Quaternion.Lerp(weapon.localRotation, Quaternion.Euler(-45, 45, -45), Time.deltaTime);
+			kamera.localRotation = Quaternion.Lerp(kamera.localRotation, Quaternion.Euler(-45, 45, -45), Time.deltaTime);
 			kamera.localPosition = Vector3.Lerp(kamera.localPosition, new Vector3(0, 0.1f, 0), Time.deltaTime * 9);
 			damageHud.color = Color.Lerp(damageHud.color, hudColors[2], Time.deltaTime * fadeSpeed * 3);
 			

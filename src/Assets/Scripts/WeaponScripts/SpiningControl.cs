@@ -227,6 +227,7 @@ public class SpiningControl : MonoBehaviour {
 			fishPlaceCtrl = null;
 			fishingPhase = 0;
 			weapCtrl.weapMng.guiMng.guiControl.SetActive(true);
+			weapCtrl.weapMng.guiMng.inputCtrl.enabled = true;
 		}
 	}
 }

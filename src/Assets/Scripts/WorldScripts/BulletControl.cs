@@ -49,6 +49,7 @@ public class BulletControl : MonoBehaviour {
 			if (hit.rigidbody) {
 				hit.rigidbody.AddForceAtPosition(hitForce * transform.forward, hit.point);
 			}
+			Destroy (gameObject);
 		}
 	}
 }

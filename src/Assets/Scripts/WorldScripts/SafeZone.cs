@@ -18,8 +18,8 @@ public class SafeZone : MonoBehaviour {
 		}
 	}
    
-	void OnTriggerExit () {
-		if (guiMng.weapMng.inSafeZone) {
+	void OnTriggerExit (Collider hit) {
+		if (hit.gameObject.layer == 12 && guiMng.weapMng.inSafeZone) {
 			guiMng.weapMng.inSafeZone = false;
 		}
 	}

@@ -112,7 +112,7 @@ public class SleepControl : MonoBehaviour {
 				guiMng.CloseActionSleep();
 			}
 			// Input sleep action.
-			if (Input.GetKeyDown("f")) {
+			if (Input.GetKeyDown("f") && guiMng.plrParam.sleepOrder) {
 				ActionSleep();
 				guiMng.CloseActionSleep();
 			}

@@ -87,7 +87,7 @@ public class StoreControl : MonoBehaviour {
 		}
 		// Door closed.
 		if (doorState == "Close") {
-			if (door.localEulerAngles.y > 1.0f) {
+			if (Quaternion.Angle(door.localRotation, Quaternion.identity) > 1.0f) {
 				door.localRotation =
 				Quaternion.Lerp(door.localRotation, Quaternion.Euler(0.0f, 0.0f, 0.0f),
 				Time.deltaTime * doorSpeed);

@@ -33,8 +33,11 @@ public class MozgolomControl : MonoBehaviour {
 				Vector3 targetDizz = new Vector3(dizzinessOX, dizzinessOY, dizzinessOZ) * dizzinessKoef;
 				plrParam.kamera.localEulerAngles = Vector3.Lerp(plrParam.kamera.localEulerAngles, plrParam.kamera.localEulerAngles + targetDizz, Time.fixedDeltaTime * 0.1f);
 			}
-			else if(plrParam.mental.gameObject.activeSelf){
+			else{
 				plrParam.mental.gameObject.SetActive(false);
+				plrParam.stateOrder--;
+				plrParam = null;
+				return;
 			}
 			if(!plrParam.allive && plrParam.mental.gameObject.activeSelf){
 				plrParam.mental.gameObject.SetActive(false);

@@ -42,8 +42,8 @@ public class WeapManager : MonoBehaviour {
 		if (weapState == "Ready" && weaponRoots [newWeaponIndex].childCount != 0 && !inSafeZone) {
     		weapState = "Wait";
 			curWeaponIndex = newWeaponIndex;
+			StartCoroutine ("WeaponManagement");
 		}
-		StartCoroutine ("WeaponManagement");
 	}
 	
 	public void AbortSelectedWeapon (string curWeapName) {

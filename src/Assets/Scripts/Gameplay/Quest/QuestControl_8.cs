@@ -120,7 +120,7 @@ public class QuestControl_8 : MonoBehaviour
                 "I don`t think our guys these traces.\n" +
                 "So good work. As usual, take your award.\n\n" +
                 "<color=#FFC880FF>Added to your money: " + priseSum.ToString() + " EC</color>\n\n" +
-                "<color=#FF8000FF>MIHALICH:</color>\n" +
+                "<color=green>PLAYER:</color>\n" +
                 "Thank you, Mihalich! Now I need a rest...\n" +
                 "When you have another task just call me.";
             }

@@ -87,6 +87,7 @@ public class BonfireControl : MonoBehaviour
                 guiMng.CloseActionBonfire();
                 if (!burningFire)
                 {
+                    StopCoroutine("SetFire");
                     StartCoroutine("SetFire");
                 }
                 else

@@ -109,6 +109,7 @@ public class GuiButton : MonoBehaviour
 		if (name == "SetFire")
 		{
 			guiMng.weapMng.ChangeWeaponType (0);
+			guiMng.bonfireCtrl.StopCoroutine ("SetFire");
 			guiMng.bonfireCtrl.StartCoroutine ("SetFire");
 			guiMng.CloseActionBonfire ();
 		}

@@ -221,7 +221,7 @@ public class PlayerControl : MonoBehaviour {
 
 			if(!steepSound.isPlaying && moveState != "Idle" && grounded) 
 			{
-				steepSound.clip = steeps[(int)Random.Range(0f, (float)steeps.Length)];
+				steepSound.clip = steeps[Random.Range(0, steeps.Length)];
 				steepSound.Play();
 			}
 		}
