@@ -1,4 +1,4 @@
-// Combat (J31-J35): the weapons' tag, the monsters the spawners copy (a mutant and a boar), the keeper
+// Combat: the weapons' tag, the monsters the spawners copy (a mutant and a boar), the keeper
 // with his gun at the east of the base, the Blast Mine's MineControl on its pickup (Aborting drops it into
 // the world), a shooting range with wood, metal and stone to leave holes in, and a bullet template.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Fishing and treasure (J40-J42): a fishing place in the pond of world 0 at the fishing quest's point, the spinning rod's
+// Fishing and treasure: a fishing place in the pond of world 0 at the fishing quest's point, the spinning rod's
 // cast, hook, splashes and fish on its hand model, the blast mine's explosion on its pickup (dropped from the rig into
 // the pond), and the detector's sensor, beep and LED on its hand model. The hidden prize is SpawnerHiding's buried
 // "Loot Gold" (PrizeControl), which the spade ("Spade Sap") digs out.

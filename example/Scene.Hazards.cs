@@ -1,4 +1,4 @@
-// The scene, part of the hazards (J36-J39): one of each anomaly in the swamp (world 1), in a row 50 m north of
+// The scene, part of the hazards: one of each anomaly in the swamp (world 1), in a row 50 m north of
 // its base point (x 40 lightning, 70 poison fog, 130 plasmoid, 160 pulsator), and the mozgolom 75 m south of it.
 // The condition itself (PlayerParam) and the death screen are wired with the player and the HUD in Scene.cs.
 using UnityEngine;

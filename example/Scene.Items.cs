@@ -1,4 +1,4 @@
-// Items and inventory (J17-J20): the templates of food, medicine, ammo, loot, outfits, notes and weapons
+// Items and inventory: the templates of food, medicine, ammo, loot, outfits, notes and weapons
 // (each weapon a pickup and its hand model), the outfit slots, and a stash of items at the base of world 0.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Saving (J43): ExitMenu saves (GuiManager.SaveGameData) and reloads the scene; Resume starts the saved game.
+// Saving: ExitMenu saves (GuiManager.SaveGameData) and reloads the scene; Resume starts the saved game.
 // The saved rig slots (weapons and outfits, in guiMng.saveDataSlots) come back by SlotControl.Start's rigging
 // branch, which looks their saved names up among the store's PicupControls and runs Picuped for them.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Trade and store (J21-J22): the trader's wares in his menu (food, medicine and ammo, weapons, outfits,
+// Trade and store: the trader's wares in his menu (food, medicine and ammo, weapons, outfits,
 // backpacks, scanners), the kinds of food and loot the saved slots are restored by, and the warehouse by
 // the base with its knife, pistol and gun slots, its own weapons and a free knife for a new game.
 using UnityEngine;
@@ -17,7 +17,7 @@ public static partial class Scene
 		BuildStore();
 	}
 
-	// ---------- J21: the trader ----------
+	// ---------- the trader ----------
 
 	static void BuildTrader()
 	{
@@ -98,7 +98,7 @@ public static partial class Scene
 		return slot;
 	}
 
-	// ---------- J22: the store ----------
+	// ---------- the store ----------
 
 	static void BuildStore()
 	{

@@ -1,4 +1,4 @@
-// The scene, part of the exploring jobs (J11-J16): what the spawners make in each world, a teleport each way,
+// The scene, part of the exploring jobs: what the spawners make in each world, a teleport each way,
 // water in the swamp, a ladder at the base, crows and the helicopter, and GuiCorrector on the touch controls.
 using UnityEngine;
 
@@ -13,7 +13,7 @@ public static partial class Scene
 		BuildGuiFit();
 	}
 
-	// ---------- J11: more to spawn in each world ----------
+	// ---------- more to spawn in each world ----------
 
 	static void BuildSpawns()
 	{
@@ -60,7 +60,7 @@ public static partial class Scene
 		return longer;
 	}
 
-	// ---------- J12: a teleport each way, outside the worlds (the fade goes on after the world is left) ----------
+	// ---------- a teleport each way, outside the worlds (the fade goes on after the world is left) ----------
 
 	static void BuildTeleports()
 	{
@@ -79,7 +79,7 @@ public static partial class Scene
 		teleport.guiMng = guiMng;
 	}
 
-	// ---------- J14: water in the swamp (world 1), a ladder at the base (world 0) ----------
+	// ---------- water in the swamp (world 1), a ladder at the base (world 0) ----------
 
 	static void BuildWaterAndLadder()
 	{
@@ -99,7 +99,7 @@ public static partial class Scene
 		ladder.AddComponent<SphereCollider>().radius = 10f;
 	}
 
-	// ---------- J15: crows over both worlds, the helicopter over the base ----------
+	// ---------- crows over both worlds, the helicopter over the base ----------
 
 	static void BuildSky()
 	{
@@ -122,7 +122,7 @@ public static partial class Scene
 		copterCtrl.sound.Play();
 	}
 
-	// ---------- J16: the touch controls and the overlays are drawn for GuiCorrector's design size ----------
+	// ---------- the touch controls and the overlays are drawn for GuiCorrector's design size ----------
 
 	static void BuildGuiFit()
 	{

@@ -1,4 +1,4 @@
-// J26-J30: sleep and the clock, bonfire and cooking, doors, laptop, safe zone (the camp south of the base).
+// Sleep and the clock, bonfire and cooking, doors, laptop, safe zone (the camp south of the base).
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +9,7 @@ public class CampTests
 	static float SunAngle(ClockControl clock) { return (clock.hours * 60 + clock.minutes) / 1440f * 360f - 90f; }
 
 	[Fact]
-	public void J26_SleepRestoresConditionAndMovesTheClock()
+	public void SleepRestoresConditionAndMovesTheClock()
 	{
 		Play.NewGame();
 		ClockControl clock = Play.Get<ClockControl>();
@@ -43,7 +43,7 @@ public class CampTests
 	}
 
 	[Fact]
-	public void J26_ClockRunsAMinuteASecondAndTurnsTheDay()
+	public void ClockRunsAMinuteASecondAndTurnsTheDay()
 	{
 		Play.NewGame();
 		ClockControl clock = Play.Get<ClockControl>();
@@ -59,7 +59,7 @@ public class CampTests
 	}
 
 	[Fact]
-	public void J27_BonfireCooksRawLoot()
+	public void BonfireCooksRawLoot()
 	{
 		Play.NewGame();
 		Play.Do("go 0 0.4 -11");
@@ -98,7 +98,7 @@ public class CampTests
 	}
 
 	[Fact]
-	public void J27_BonfireBurnsWarmsAndGoesOutAfterBurningTime()
+	public void BonfireBurnsWarmsAndGoesOutAfterBurningTime()
 	{
 		Play.NewGame();
 		BonfireControl bonfire = Play.Get<BonfireControl>();
@@ -124,7 +124,7 @@ public class CampTests
 	}
 
 	[Fact]
-	public void J28_DoorOpensAwayFromThePlayerAndClosesWhenHeLeaves()
+	public void DoorOpensAwayFromThePlayerAndClosesWhenHeLeaves()
 	{
 		Play.NewGame();
 		Transform door = Play.Get<DoorControl>().door;
@@ -145,7 +145,7 @@ public class CampTests
 	}
 
 	[Fact]
-	public void J29_LaptopSaysTheStationIsFaulty()
+	public void LaptopSaysTheStationIsFaulty()
 	{
 		Play.NewGame();
 		Assert.Equal("> nothing active named OpenLaptop", Play.Do("click OpenLaptop"));
@@ -160,7 +160,7 @@ public class CampTests
 	}
 
 	[Fact]
-	public void J30_SafeZonePutsTheWeaponAway()
+	public void SafeZonePutsTheWeaponAway()
 	{
 		Play.NewGameWith(1, -3); // the knife of the stash, in hand
 		WeapManager weap = Play.Get<WeapManager>();

@@ -1,4 +1,4 @@
-// J31-J35: weapons, monsters, the keeper, the blast mine, the bullet.
+// Weapons, monsters, the keeper, the blast mine, the bullet.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -27,7 +27,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J31_WeaponsSwitchFireLeaveHolesAndReload()
+	public void WeaponsSwitchFireLeaveHolesAndReload()
 	{
 		Play.NewGame();
 		Play.TakeAt(-3, -18);
@@ -120,7 +120,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J32_AMonsterComesAttacksDiesAndTheKnifeTakesItsLoot()
+	public void AMonsterComesAttacksDiesAndTheKnifeTakesItsLoot()
 	{
 		Play.NewGame();
 		Play.TakeAt(-3, -18);
@@ -200,7 +200,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J33_KeeperShootsAMonsterInRangeAndStopsToFaceThePlayer()
+	public void KeeperShootsAMonsterInRangeAndStopsToFaceThePlayer()
 	{
 		Play.NewGame();
 		KeeperControl k = Play.Get<KeeperControl>();
@@ -235,7 +235,7 @@ public class CombatTests
 	// a dropped blast mine goes off when a monster runs on it: the monster dies, the player 5 m off loses
 	// a quarter of maxDamage, and the mine is gone after its sound
 	[Fact]
-	public void J34_AMonsterSetsOffTheBlastMine()
+	public void AMonsterSetsOffTheBlastMine()
 	{
 		Play.NewGame();
 		Play.TakeAt(-23, -18);
@@ -267,7 +267,7 @@ public class CombatTests
 	// a bullet flies straight for flatDist, then drops; its hit pushes the body and ends it; one that hits
 	// nothing is gone after maxFlyDist
 	[Fact]
-	public void J35_ABulletFliesDropsAndPushesWhatItHits()
+	public void ABulletFliesDropsAndPushesWhatItHits()
 	{
 		Play.NewGame();
 		Rigidbody tank = Play.Obj("Tank").GetComponent<Rigidbody>();

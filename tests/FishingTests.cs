@@ -1,4 +1,4 @@
-// J40-J42: rod fishing and blast fishing in the pond of world 0, treasure hunting with the detector and the spade.
+// Rod fishing and blast fishing in the pond of world 0, treasure hunting with the detector and the spade.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -34,7 +34,7 @@ public class FishingTests
 	static string Loot(int i) { return Play.Get<RigManager>().lootCtrls[i].curItemName; }
 
 	[Fact]
-	public void J40_CastAtWaterStrikeInTimeAndLandAFish()
+	public void CastAtWaterStrikeInTimeAndLandAFish()
 	{
 		Play.NewGameWith(5, -19);
 		Play.Do("go -35 0.4 10");
@@ -55,7 +55,7 @@ public class FishingTests
 	}
 
 	[Fact]
-	public void J41_BlastMineInThePondBringsUpFish()
+	public void BlastMineInThePondBringsUpFish()
 	{
 		Play.NewGameWith(0, -23);
 		Play.Do("go -35 0.4 28");
@@ -75,7 +75,7 @@ public class FishingTests
 	}
 
 	[Fact]
-	public void J42_DetectorFindsTheGoldAndTheSpadeDigsItOut()
+	public void DetectorFindsTheGoldAndTheSpadeDigsItOut()
 	{
 		Play.NewGameWith(6, -15, -27);
 		Play.Do("key 4");

@@ -1,4 +1,4 @@
-// J36-J39: condition, death and respawn, the anomalies and the mozgolom in the swamp (world 1): lightning at
+// Condition, death and respawn, the anomalies and the mozgolom in the swamp (world 1): lightning at
 // (40, 50), poison fog (70, 50), plasmoid (130, 50), pulsator (160, 50), the mozgolom at (100, -75).
 using System.Linq;
 using UnityEngine;
@@ -26,7 +26,7 @@ public class HazardTests
 	// a saved game with high states: their icons show, they hurt, the low condition beats the heart and turns the view;
 	// the bar is red and as long as the condition
 	[Fact]
-	public void J36_SavedStatesShowIconsAndHurt()
+	public void SavedStatesShowIconsAndHurt()
 	{
 		Play.ResumeWith("PlrMoneySum", 100, "Condition", 30f, "Drying", 95f, "Hunger", 65f, "Bleeding", 20f);
 		PlayerParam plr = Plr;
@@ -48,7 +48,7 @@ public class HazardTests
 	[InlineData(91, 0, true, true)]
 	[InlineData(0, 61, true, false)]
 	[InlineData(0, 91, true, true)]
-	public void J36_ThirstAndHungerShowOver60AndHurtOver90(float drying, float hunger, bool icon, bool hurts)
+	public void ThirstAndHungerShowOver60AndHurtOver90(float drying, float hunger, bool icon, bool hurts)
 	{
 		Play.NewGame();
 		PlayerParam plr = Plr;
@@ -68,7 +68,7 @@ public class HazardTests
 	[InlineData("Freeze", 20, -0.01f)]
 	[InlineData("Bleeding", 5, 0.01f)]
 	[InlineData("", 0, 0.01f)]
-	public void J36_StatesHurtByTheirLevelAndConditionRegenerates(string state, float level, float change)
+	public void StatesHurtByTheirLevelAndConditionRegenerates(string state, float level, float change)
 	{
 		Play.NewGame();
 		PlayerParam plr = Plr;
@@ -88,7 +88,7 @@ public class HazardTests
 	[InlineData(74, 1)]
 	[InlineData(51, 1)]
 	[InlineData(49, 2)]
-	public void J36_ConditionColourBands(float condition, int band)
+	public void ConditionColourBands(float condition, int band)
 	{
 		Play.NewGame();
 		PlayerParam plr = Plr;
@@ -101,7 +101,7 @@ public class HazardTests
 	// with food, ammo, a pistol and a raincoat the player dies in the pulsator: the death screen, then the base,
 	// full condition, all of it gone, the guards back to 1
 	[Fact]
-	public void J37_DeathRespawnsAtBaseWithoutMunition()
+	public void DeathRespawnsAtBaseWithoutMunition()
 	{
 		Play.NewGame();
 		foreach (string point in new[] { "-3 0.4 -6", "-23 0.4 -10", "-7 0.4 -18", "-3 0.4 -22" })
@@ -138,7 +138,7 @@ public class HazardTests
 
 	// a game saved in the swamp and resumed: death still brings the player back to the base of world 0
 	[Fact]
-	public void J37_DeathAfterResumeInTheSwampRespawnsAtTheBase()
+	public void DeathAfterResumeInTheSwampRespawnsAtTheBase()
 	{
 		Play.ResumeWith("PlrMoneySum", 0, "CurWorldIndex", 1, "Pos X", 120f, "Pos Y", 0.4f, "Pos Z", -20f, "Condition", 2f, "Bleeding", 50f);
 		Host.RunSeconds(5);
@@ -156,7 +156,7 @@ public class HazardTests
 	[InlineData(70, false, "Run")]
 	[InlineData(130, true, "Run")]
 	[InlineData(160, true, "Idle")]
-	public void J38_AnomaliesHurtThePlayerInTheirZone(float x, bool anomalyIcon, string moveState)
+	public void AnomaliesHurtThePlayerInTheirZone(float x, bool anomalyIcon, string moveState)
 	{
 		PlayerParam plr = InSwamp();
 		Play.Obj("TouchJack").SetActive(false); // control type 0: the run button keeps the player running
@@ -180,7 +180,7 @@ public class HazardTests
 	[Theory]
 	[InlineData(1, 1, 10, 10)]
 	[InlineData(2, 5, 5, 2)]
-	public void J38_GuardsDivideDamage(float bleedingGuard, float poisonGuard, float bleeding, float poison)
+	public void GuardsDivideDamage(float bleedingGuard, float poisonGuard, float bleeding, float poison)
 	{
 		Play.NewGame();
 		PlayerParam plr = Plr;
@@ -194,7 +194,7 @@ public class HazardTests
 
 	// near the living mozgolom the mind hurts and the mental icon shows; away, the icon goes
 	[Fact]
-	public void J39_MozgolomDrainsConditionNearby()
+	public void MozgolomDrainsConditionNearby()
 	{
 		PlayerParam plr = InSwamp();
 		Play.Do("go 100 0.4 -40");
@@ -218,7 +218,7 @@ public class HazardTests
 	[InlineData("Pulsator", false)]
 	[InlineData("PoisonFog", true)]
 	[InlineData("Plasmoid", true)]
-	public void J39_MonstersInAnomalies(string anomaly, bool alive)
+	public void MonstersInAnomalies(string anomaly, bool alive)
 	{
 		PlayerParam plr = InSwamp();
 		MozgolomControl mozgolom = Play.Get<MozgolomControl>();

@@ -1,4 +1,4 @@
-// J17-J20: picking up, notes, inventory, eating and healing, with the stash at the base of world 0
+// Picking up, notes, inventory, eating and healing, with the stash at the base of world 0
 // (column i at x = -3 - 4i; rows: z -6 food, -10 medicine and ammo, -14 loot, -18 weapons, -22 outfit and notes).
 using System.Linq;
 using UnityEngine;
@@ -24,7 +24,7 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void J17_PickingUpFillsBackpackLootAndHands()
+	public void PickingUpFillsBackpackLootAndHands()
 	{
 		Play.NewGame();
 		GuiManager gui = Play.Get<GuiManager>();
@@ -52,7 +52,7 @@ public class ItemTests
 
 	// with a bigger backpack (as the trader's sets it) the same loot stacks in its slot, weight and cost added
 	[Fact]
-	public void J17_SameItemStacksUpToTheSlotLimit()
+	public void SameItemStacksUpToTheSlotLimit()
 	{
 		Play.NewGame();
 		Play.Get<RigManager>().StartCoroutine("ChangeSlotLimit", 2);
@@ -74,7 +74,7 @@ public class ItemTests
 	[InlineData(-6, 7, "Feed full!")]
 	[InlineData(-14, 7, "Loot full!")]
 	[InlineData(-18, 6, "Slot is busy!")]
-	public void J17_FullBackpackLootOrBusySlotSaysSo(int row, int count, string message)
+	public void FullBackpackLootOrBusySlotSaysSo(int row, int count, string message)
 	{
 		Play.NewGame();
 		for (int i = 0; i < count; i++)
@@ -87,7 +87,7 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void J18_NoteOpensItsTextAndQuestNotePointsTheMarker()
+	public void NoteOpensItsTextAndQuestNotePointsTheMarker()
 	{
 		Play.NewGame();
 		GuiManager gui = Play.Get<GuiManager>();
@@ -113,7 +113,7 @@ public class ItemTests
 
 	// the note spawned in world 0 (seed 2: Note Fisher at (5, -15)) is read alone: no other prompt lies there
 	[Fact]
-	public void J18_SpawnedNoteReadsItsOwnText()
+	public void SpawnedNoteReadsItsOwnText()
 	{
 		Play.NewGame(2);
 		PicupControl note = Play.Get<GuiManager>().hidingSpawners[0].noteCtrls.Single(n => n.gameObject.activeSelf);
@@ -125,7 +125,7 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void J19_InventoryInfoClearAbortFastMenuAndPause()
+	public void InventoryInfoClearAbortFastMenuAndPause()
 	{
 		Play.NewGame();
 		GuiManager gui = Play.Get<GuiManager>();
@@ -176,7 +176,7 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void J20_FeedApplyHealsAndAspBoostWearsOff()
+	public void FeedApplyHealsAndAspBoostWearsOff()
 	{
 		Play.NewGame();
 		PlayerParam plr = Play.Get<PlayerParam>();

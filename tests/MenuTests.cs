@@ -1,4 +1,4 @@
-// The menu's jobs J2 to J8 and the demo limit J10 (JOBS.md), played through the scene as the example
+// The menu, the story and the demo limit, played through the scene as the example
 // plays them, then the rules and branches they rest on.
 using System.Linq;
 using UnityEngine;
@@ -36,7 +36,7 @@ public class MenuTests
 	// ---------- one test a job ----------
 
 	[Fact]
-	public void J2_SettingsSetControlDistanceSwipeAndLanguage()
+	public void SettingsSetControlDistanceSwipeAndLanguage()
 	{
 		Play.Start();
 		Click("Settings");
@@ -56,7 +56,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_StatisticShowsTheSavedAchievements()
+	public void StatisticShowsTheSavedAchievements()
 	{
 		StartWith(("Achievement 1", 3), ("Achievement 4", 7), ("Achievement 5", 2));
 		Click("Statistic");
@@ -71,7 +71,7 @@ public class MenuTests
 
 	// florums and alienfacts picked up in the game count in their own rows
 	[Fact]
-	public void J3_StatisticCountsFlorumsAndAlienfactsInTheirRows()
+	public void StatisticCountsFlorumsAndAlienfactsInTheirRows()
 	{
 		Play.NewGame();
 		PicupControl[] spawned = Gui.gameWorlds[0].transform.Find("Items").GetComponentsInChildren<PicupControl>();
@@ -90,7 +90,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_HelpPagesThroughNoFurtherThanFirstAndLast()
+	public void HelpPagesThroughNoFurtherThanFirstAndLast()
 	{
 		Play.Start();
 		Click("Helping");
@@ -112,7 +112,7 @@ public class MenuTests
 
 	// help opened again after the language changed shows its first page only, in the new language
 	[Fact]
-	public void J4_HelpOpenedAfterTheLanguageChangedShowsOnlyItsFirstPage()
+	public void HelpOpenedAfterTheLanguageChangedShowsOnlyItsFirstPage()
 	{
 		Play.Start();
 		Click("Helping");
@@ -128,7 +128,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_LinksOpenTheStudioPagesAndCloseQuits()
+	public void LinksOpenTheStudioPagesAndCloseQuits()
 	{
 		Play.Start();
 		Click("Twitter");
@@ -142,7 +142,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_NewGameClearsSavesButSettingsAndOpensTheStory()
+	public void NewGameClearsSavesButSettingsAndOpensTheStory()
 	{
 		StartWith(("PlrMoneySum", 50), ("CurWorldIndex", 1), ("Achievement 2", 4), ("ControlId", 2), ("RenderDistId", 2), ("SwypeSensId", 0), ("LanguageId", 1));
 		Click("Newly");
@@ -158,7 +158,7 @@ public class MenuTests
 
 	// a second new game on settings nobody chose: the same swipe turns the view as far, the far clip and the markers stay
 	[Fact]
-	public void J6_NewGameAgainKeepsTheSettingsNobodyChose()
+	public void NewGameAgainKeepsTheSettingsNobodyChose()
 	{
 		Play.NewGame();
 		float turn = Swiped();
@@ -182,7 +182,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J7_ResumeStartsTheSavedGameWhereItWas()
+	public void ResumeStartsTheSavedGameWhereItWas()
 	{
 		Play.NewGame();
 		Play.Do("go 5 0.4 3");
@@ -203,7 +203,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8_StoryPagesNextAndBackAndStartsTheGame()
+	public void StoryPagesNextAndBackAndStartsTheGame()
 	{
 		Play.Start();
 		Click("Newly");
@@ -239,7 +239,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J10_DemoEndsWithTrialTextStorePageAndQuit()
+	public void DemoEndsWithTrialTextStorePageAndQuit()
 	{
 		Play.NewGame();
 		Assert.Equal(GameType.Demo, Gui.gameType);

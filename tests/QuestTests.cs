@@ -1,4 +1,4 @@
-// J23-J25: the chief's talk, the quests from start to end, quest progress.
+// The chief's talk, the quests from start to end, quest progress.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -41,7 +41,7 @@ public class QuestTests
 	static GameObject Child(string name) { return Quest.GetComponentsInChildren<Transform>(true).First(t => t.name == name && t.gameObject.activeInHierarchy).gameObject; }
 
 	[Fact]
-	public void J23_ChiefsFirstTalkPaysAndShowsStartObjects()
+	public void ChiefsFirstTalkPaysAndShowsStartObjects()
 	{
 		Play.NewGame();
 		Play.Do("go 0 0.4 14");
@@ -64,7 +64,7 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void J24_FinishedQuestPaysCountsAndWaitsBeforeTheNext()
+	public void FinishedQuestPaysCountsAndWaitsBeforeTheNext()
 	{
 		ResumeAt(0);
 		TakeQuest();
@@ -100,7 +100,7 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void J24_LastQuestOpensTheFinalMenuAndFreePlayClosesIt()
+	public void LastQuestOpensTheFinalMenuAndFreePlayClosesIt()
 	{
 		ResumeAt(10);
 		TakeQuest();
@@ -126,7 +126,7 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void J25_PathStepsLeadFromPointToPointWithArrowAndDistance()
+	public void PathStepsLeadFromPointToPointWithArrowAndDistance()
 	{
 		ResumeAt(7);
 		TakeQuest();
@@ -151,7 +151,7 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void J25_QuestItemStaysWhenTheLootIsFull()
+	public void QuestItemStaysWhenTheLootIsFull()
 	{
 		ResumeAt(9);
 		TakeQuest();
@@ -169,7 +169,7 @@ public class QuestTests
 
 	// the expedition's journal lies out of the swamp teleport's reach: the player picks it up and stays at the base
 	[Fact]
-	public void J24_JournalIsPickedUpWithoutTeleporting()
+	public void JournalIsPickedUpWithoutTeleporting()
 	{
 		ResumeAt(9);
 		TakeQuest();
@@ -228,7 +228,7 @@ public class QuestTests
 	[InlineData(8, "Find the crash site.")]
 	[InlineData(9, "Find the lost expedition.")]
 	[InlineData(10, "Go to the old farm.")]
-	public void J24_EachQuestStartsAndEndsItsOwnWay(int index, string helper)
+	public void EachQuestStartsAndEndsItsOwnWay(int index, string helper)
 	{
 		ResumeAt(index);
 		TakeQuest();

@@ -1,4 +1,4 @@
-// J43: ExitMenu saves and goes back to the menu; Resume gives back what was saved. In world 0 the stash
+// ExitMenu saves and goes back to the menu; Resume gives back what was saved. In world 0 the stash
 // (Scene.Items.cs) has food at z -6, medicine and ammo at z -10, loot at z -14, weapons at z -18 and the
 // raincoat at (-3, -22); raw fish lies at (0, -11); the store is at (-8, 8), its free knife at (-10, 10),
 // the trader at (8, 8); the teleport to the swamp at (-40, -40), back to the base at (140, -40).
@@ -29,7 +29,7 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void J43_SaveInTheSwampQuitAndResumeGivesAllBack()
+	public void SaveInTheSwampQuitAndResumeGivesAllBack()
 	{
 		Play.NewGame();
 		Play.Do("go 0 0.4 14");

@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void J1_MainMenuOpensWithDefaultSettings()
+	public void MainMenuOpensWithDefaultSettings()
 	{
 		Play.Start();
 		MenuManager menu = Play.Get<MenuManager>();
@@ -19,7 +19,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J1_MainMenuAppliesSavedSettings()
+	public void MainMenuAppliesSavedSettings()
 	{
 		Host.Reset(1);
 		PlayerPrefs.SetInt("ControlId", 0);
@@ -38,7 +38,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J9_GameStartsWithHudWorldAndChiefMessage()
+	public void GameStartsWithHudWorldAndChiefMessage()
 	{
 		Play.NewGame();
 		GuiManager gui = Play.Get<GuiManager>();

@@ -1,4 +1,4 @@
-// J21-J22: the trader at (8, 8) and the store at (-8, 8) in world 0; the store's free knife lies at (-10, 10),
+// The trader at (8, 8) and the store at (-8, 8) in world 0; the store's free knife lies at (-10, 10),
 // the stash (Scene.Items.cs) has loot at z -14 and weapons at z -18 (knife x -3, spade x -15).
 using System.Linq;
 using UnityEngine;
@@ -24,7 +24,7 @@ public class TradeTests
 	}
 
 	[Fact]
-	public void J21_TraderSellsAfterTheChiefsTalkAndBuysLoot()
+	public void TraderSellsAfterTheChiefsTalkAndBuysLoot()
 	{
 		Play.NewGame();
 		Play.TakeAt(8, 8);
@@ -57,7 +57,7 @@ public class TradeTests
 
 	// a loot slot sells for its cost, which is already the sum of its pieces
 	[Fact]
-	public void J21_LootSalePaysTheSlotsCost()
+	public void LootSalePaysTheSlotsCost()
 	{
 		Play.ResumeWith("SlotLimit", 3);
 		foreach (int x in new[] { -3, -11, -19 }) Play.TakeAt(x, -14);
@@ -72,7 +72,7 @@ public class TradeTests
 
 	// the states panel is the med scanner's: after the bio scanner alone, closing the inventory leaves it off
 	[Fact]
-	public void J21_BioScanerAloneGivesNoStatesPanel()
+	public void BioScanerAloneGivesNoStatesPanel()
 	{
 		Play.ResumeWith();
 		Play.TakeAt(8, 8);
@@ -91,7 +91,7 @@ public class TradeTests
 	[InlineData("Backpack", "You already have this backpack...")]
 	[InlineData("Scaner Med", "You already have this scanner...")]
 	[InlineData("Gun", "You haven`t got enough money to buy it!")]
-	public void J21_TradeBuyRefusesWhatIsOwnedOrTooDear(string ware, string message)
+	public void TradeBuyRefusesWhatIsOwnedOrTooDear(string ware, string message)
 	{
 		Play.ResumeWith("SlotLimit", 3, "MedScaner", 1);
 		Play.Do("go 8 0.4 8");
@@ -109,7 +109,7 @@ public class TradeTests
 	[InlineData("Feed Slot 0", "Ammo Gun", 10, "Rifle cartridges.")]
 	[InlineData("Loot Slot 0", "Loot Alienfact", 1, "Alienfact.")]
 	[InlineData("Loot Slot 0", "Loot Fish", 1, "Raw fish, cook it on a bonfire. (1.50 Kg)")]
-	public void J21_SavedSlotsComeBackByKind(string slot, string item, int sum, string info)
+	public void SavedSlotsComeBackByKind(string slot, string item, int sum, string info)
 	{
 		Play.ResumeWith(slot, item, slot + "Sum", sum, slot + "Cost", 30, slot + "Weight", 1.5f);
 		SlotControl ctrl = Slot(slot);
@@ -123,7 +123,7 @@ public class TradeTests
 	}
 
 	[Fact]
-	public void J22_StoreKeepsAWeaponAndGivesItBack()
+	public void StoreKeepsAWeaponAndGivesItBack()
 	{
 		Play.NewGame();
 		Play.TakeAt(-10, 10);
@@ -147,7 +147,7 @@ public class TradeTests
 
 	// the knife slots take the knife and the spade; a third of their kind finds none
 	[Fact]
-	public void J22_NoFreeSlotOfItsKindSaysSo()
+	public void NoFreeSlotOfItsKindSaysSo()
 	{
 		Play.NewGame();
 		Play.TakeAt(-10, 10);

@@ -24,7 +24,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J11_EnteringAWorldSpawnsItsThingsAndClearsTheWorldLeft()
+	public void EnteringAWorldSpawnsItsThingsAndClearsTheWorldLeft()
 	{
 		Play.NewGame();
 		Assert.Equal(9, Spawned(0, "Items")); // 3 items, 3 florums, 3 alienfacts
@@ -81,7 +81,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J12_TeleportFadesMovesThePlayerToTheOtherWorldAndClears()
+	public void TeleportFadesMovesThePlayerToTheOtherWorldAndClears()
 	{
 		Play.NewGame();
 		Play.Do("go -52 0.4 -52"); // 17 m off: out of its range
@@ -106,7 +106,7 @@ public class WorldTests
 
 	// the world a teleport switches off gets no more Update that frame: its monsters, searching every frame, start nothing
 	[Fact]
-	public void J12_TheWorldLeftGetsNoMoreUpdateThatFrame()
+	public void TheWorldLeftGetsNoMoreUpdateThatFrame()
 	{
 		Play.NewGame();
 		foreach (EnemyControl monster in Play.All<EnemyControl>()) monster.searchTime = 0;
@@ -117,7 +117,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J13_WayHomeShowsTheDistanceAndAnArrowWhenFar()
+	public void WayHomeShowsTheDistanceAndAnArrowWhenFar()
 	{
 		Play.NewGame();
 		Play.Do("go 20 0.4 0");
@@ -131,7 +131,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J14_TouchButtonsRunWalkBackJumpAndSwipeTurns()
+	public void TouchButtonsRunWalkBackJumpAndSwipeTurns()
 	{
 		NewGameWithButtons();
 		Play.Do("touch BtnRun");
@@ -248,7 +248,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J15_CrowsCircleAndFlapAndTheCopterFliesOverAndBack()
+	public void CrowsCircleAndFlapAndTheCopterFliesOverAndBack()
 	{
 		Play.NewGame();
 		GameObject copter = Play.Obj("Copter");
@@ -272,7 +272,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J16_TouchControlsAreScaledFromTheirDesignToTheScreen()
+	public void TouchControlsAreScaledFromTheirDesignToTheScreen()
 	{
 		Play.Start();
 		AssertRect(new Rect(48, 210 * 600f / 720, 64, 60 * 600f / 720), Play.Obj("MoveRun").GetComponent<GUITexture>().pixelInset);
