@@ -164,7 +164,7 @@ public static partial class Scene
 			"День 12. Мужики говорят, завхоз хорошо платит за артефакты. Ночью на болото не ходи.");
 
 		// the quest gold: hidden until its quest; the quest note (shown by its quest) points the marker at it
-		goldQuest = (GameObject)Object.Instantiate(itemGold);
+		goldQuest = Object.Instantiate(itemGold);
 		goldQuest.name = itemGold.name;
 		goldQuest.transform.SetParent(w, false);
 		goldQuest.transform.position = OnGround(Vector3.zero, -30, -30, -0.5f);
@@ -209,7 +209,7 @@ public static partial class Scene
 	{
 		for (int i = 0; i < templates.Length; i++)
 		{
-			GameObject item = (GameObject)Object.Instantiate(templates[i]);
+			GameObject item = Object.Instantiate(templates[i]);
 			item.name = templates[i].name;
 			item.transform.SetParent(stash, false);
 			item.transform.position = OnGround(Vector3.zero, -3 - i * 4, z, 0.3f);

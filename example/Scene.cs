@@ -258,7 +258,7 @@ public static partial class Scene
 		plrCtrl.distRoot = distRoot;
 		plrCtrl.distText = distText;
 		plrCtrl.baseArrow = baseArrow.transform;
-		plrCtrl.shablonRes = new Vector2(1280, 720);
+		plrCtrl.shablonRes = new Vector2(FullScreen.width, FullScreen.height);
 		plrCtrl.rotateHor = 0.5f;
 		plrCtrl.rotateVer = 0.35f;
 		plrCtrl.swamper = swamper;

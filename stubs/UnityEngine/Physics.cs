@@ -161,8 +161,7 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
 		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
+			return Raycast(origin, direction, out _, maxDistance, DefaultRaycastLayers);
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{

@@ -60,7 +60,7 @@ public class GuiManager : MonoBehaviour
 	[HideInInspector] public Transform[] basePoints;
 	[HideInInspector] public GameObject[] gameWorlds;
 
-	//WORLD SpawnerEnemyculars
+	//WORLD Spawners
 	[HideInInspector] public SpawnerEnemy[] enemySpawners;
 	[HideInInspector] public SpawnerItem[] itemSpawners;
 	[HideInInspector] public SpawnerForage[] forageSpawners;
