@@ -33,8 +33,8 @@ public class SpawnerAlienfact : MonoBehaviour
     // Если есть точки появления...
     if (points.Count > 0)
     {
-      int bb = 0; // Счётчик созд. алиенфактов
-      while (bb < itemSum)
+      int createdSum = 0; // Счётчик созд. алиенфактов
+      while (createdSum < itemSum)
       {
         int randPrefInd = Random.Range(0, alienfactPrefabs.Length);
         int randPointInd = Random.Range(0, points.Count);
@@ -46,7 +46,7 @@ public class SpawnerAlienfact : MonoBehaviour
         itemCtrl.guiMng = guiMng;
         points.RemoveAt(randPointInd);
         items.Add(tempObj);
-        bb++;
+        createdSum++;
       }
     }
     yield return null;

@@ -33,8 +33,8 @@ public class SpawnerFlorum : MonoBehaviour
     // Если есть точки появления...
     if (points.Count > 0)
     {
-      int bb = 0; // Счётчик созд. фолиантов
-      while (bb < itemSum)
+      int createdSum = 0; // Счётчик созд. фолиантов
+      while (createdSum < itemSum)
       {
         int randPrefInd = Random.Range(0, florumPrefabs.Length);
         int randPointInd = Random.Range(0, points.Count);
@@ -46,7 +46,7 @@ public class SpawnerFlorum : MonoBehaviour
         itemCtrl.guiMng = guiMng;
         points.RemoveAt(randPointInd);
         items.Add(tempObj);
-        bb++;
+        createdSum++;
       }
     }
     yield return null;

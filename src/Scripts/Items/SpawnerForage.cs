@@ -43,8 +43,8 @@ public class SpawnerForage : MonoBehaviour
     // Если есть точки появления...
     if (points.Count > 0)
     {
-      int bb = 0; // Счётчик созд. ресурсов
-      while (bb < itemSum)
+      int createdSum = 0; // Счётчик созд. ресурсов
+      while (createdSum < itemSum)
       {
         int randPrefInd = Random.Range(0, foragePrefabs.Length);
         int randPointInd = Random.Range(0, points.Count);
@@ -66,7 +66,7 @@ public class SpawnerForage : MonoBehaviour
         itemCtrl.guiMng = guiMng;
         points.RemoveAt(randPointInd);
         items.Add(tempObj);
-        bb += 1;
+        createdSum += 1;
       }
     }
     yield return null;

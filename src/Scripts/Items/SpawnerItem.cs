@@ -33,8 +33,8 @@ public class SpawnerItem : MonoBehaviour
     // Если есть точки появления...
     if (points.Count > 0)
     {
-      int bb = 0; // Счётчик созд. предметов
-      while (bb < itemSum)
+      int createdSum = 0; // Счётчик созд. предметов
+      while (createdSum < itemSum)
       {
         int randPrefInd = Random.Range(0, itemPrefabs.Length); // Случ.ном.из массива префабов
         int randPointInd = Random.Range(0, points.Count); // Случ.ном.из коллекции точек
@@ -48,7 +48,7 @@ public class SpawnerItem : MonoBehaviour
           itemCtrl.weaponsRoot = guiMng.weaponsRoot; // ...то пробрасываем трансформ корневого для экипировки
         points.RemoveAt(randPointInd);           // Убираем занятую точку из коллекции
         items.Add(tempObj);               // Формирование призрака для последующего удаления
-        bb++;                         // Сложение количества созд. предметов
+        createdSum++;                         // Сложение количества созд. предметов
       }
     }
     yield return null;
